@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Shared base for loot items that can be saved as assets.
+/// </summary>
+public class BaseLootItem : ScriptableObject
+{
+}

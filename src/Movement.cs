@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// An empty component with no members.
+/// </summary>
+public class Movement : MonoBehaviour {
+
+}

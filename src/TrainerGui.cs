@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Overworld screen with no behaviour beyond OverworldGui.
+/// </summary>
+public class TrainerGui : OverworldGui {
+    public TrainerGui() {
+    }
+}
