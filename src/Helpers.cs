@@ -54,7 +54,7 @@ public static class Helpers {
 			position.z);
 	}
 
-	public static void CenterOnScreen(GameObject objectToCentre, Camera cameraToUse){
+	public static void CenterOnScreen(this GameObject objectToCentre, Camera cameraToUse){
 		objectToCentre.transform.position = Vector3.zero;
 	}
 

@@ -241,16 +241,16 @@ public class LevelCompleteNotification : MonoBehaviour
     {
         foreach(ObjectivePanel panel in thisPanels)
         {
-            Objective thisObjective = panel._thisObjective;
+            Objective thisObjective = panel.thisObjective;
             
 
             if (thisObjective.IsObjectiveComplete(_statTracker))
             {
-                panel.SetCompleted();
+                panel.SwitchToObjectiveComplete();
             }
             else
             {
-                panel.SetIncomplete();
+                panel.SwitchToObjectiveFailed();
             }
 
             yield return new WaitForSeconds(.75f);
@@ -260,7 +260,7 @@ public class LevelCompleteNotification : MonoBehaviour
             {
 
                 RankUpNotification notif = (RankUpNotification)Instantiate(this.rankUpNotificationPrefab);
-                notif.InitialiseToRank(thisObjective.AtRank);
+                notif.InitTo(thisObjective.AtRank);
 
                 yield return new WaitForSeconds(2.75f);
             }

@@ -442,7 +442,7 @@ public class Player : MonoBehaviour
         }
 
         // The filter is looked up on each call rather than taken from the filter field.
-        var filter = this.FindZObjectOfType<BattlefieldFilter>();
+        var filter = this.FindObjectOfType<BattlefieldFilter>();
 
         if (
             (_upgrade is RingDecorationUpgrade)
