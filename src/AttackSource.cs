@@ -1,0 +1,5 @@
+/// <summary>
+/// Where a player attack came from; carried by AttackCommandEventArgs.
+/// </summary>
+public enum AttackSource {
+}

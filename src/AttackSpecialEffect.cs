@@ -1,0 +1,9 @@
+/// <summary>
+/// What an attack does besides its damage.
+/// </summary>
+public enum AttackSpecialEffect {
+    None,
+    CriticalHit,
+    Freeze,
+    Poison
+}

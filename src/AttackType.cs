@@ -1,0 +1,6 @@
+/// <summary>
+/// The kind of weapon a damaging item strikes with.
+/// </summary>
+public enum AttackType {
+    Axe
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// The axis and direction along which a GeneralPurposeBar fills.
+/// </summary>
+public enum BarFillType {
+    LeftToRight,
+    BottomToTop
+}

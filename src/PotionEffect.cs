@@ -1,0 +1,6 @@
+/// <summary>
+/// An effect of a quaffed potion.
+/// </summary>
+public enum PotionEffect {
+    None
+}

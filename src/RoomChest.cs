@@ -1,0 +1,5 @@
+/// <summary>
+/// A chest placed in a room.
+/// </summary>
+public class RoomChest : RoomComponent {
+}
