@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine.Color: an RGBA colour with the named colours the game reads.
-using System;
 
 namespace UnityEngine {
     public struct Color {
@@ -22,15 +21,5 @@ namespace UnityEngine {
         public static Color green { get { return new Color(0f, 1f, 0f, 1f); } }
         public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
         public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
-
-        public static bool operator ==(Color x, Color y) { return x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a; }
-        public static bool operator !=(Color x, Color y) { return !(x == y); }
-
-        public override bool Equals(object other) { return other is Color && this == (Color)other; }
-        public override int GetHashCode() { return HashCode.Combine(r, g, b, a); }
-
-        public override string ToString() {
-            return string.Format(System.Globalization.CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
-        }
     }
 }

@@ -6,8 +6,7 @@ namespace UnityEngine {
     }
 
     public enum Space {
-        World = 0,
-        Self = 1
+        World = 0
     }
 
     /// <summary>LinuxPlayer is what Application.platform reports here.</summary>

@@ -17,29 +17,11 @@ namespace UnityEngine {
         /// <summary>Rounds to the nearest integer, halves to even (as Unity's).</summary>
         public static float Round(float f) { return (float)Math.Round(f); }
         public static int RoundToInt(float f) { return (int)Math.Round(f); }
-        public static float Floor(float f) { return (float)Math.Floor(f); }
         public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-        public static float Ceil(float f) { return (float)Math.Ceiling(f); }
 
-        public static float Clamp(float value, float min, float max) {
-            if (value < min) return min;
-            if (value > max) return max;
-            return value;
-        }
-
-        public static int Clamp(int value, int min, int max) {
-            if (value < min) return min;
-            if (value > max) return max;
-            return value;
-        }
-
-        public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
+        public static float Clamp01(float value) { return value < 0f ? 0f : value > 1f ? 1f : value; }
 
         /// <summary>Interpolates from a to b, t clamped to 0..1.</summary>
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-
-        public static bool Approximately(float a, float b) {
-            return Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8f);
-        }
     }
 }

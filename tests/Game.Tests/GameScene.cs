@@ -32,3 +32,24 @@ public abstract class GameScene : IDisposable
         Directory.Delete(SaveFolder, true);
     }
 }
+
+/// <summary>
+/// Drives the game through the host as a user would: typed commands in, the printed screen out.
+/// </summary>
+public abstract class HostScene : GameScene
+{
+    readonly StringWriter screen = new StringWriter();
+    HostSession session;
+
+    protected string Play(params string[] commands)
+    {
+        if (session == null) {
+            session = new HostSession(screen, "NewOverworld");
+        }
+        screen.GetStringBuilder().Clear();
+        foreach (string command in commands) {
+            session.Run(command);
+        }
+        return screen.ToString();
+    }
+}

@@ -1,0 +1,176 @@
+// The host's part of Unity: a fixed-step frame loop, typed commands turned into input (touches go
+// to the FingerGestures stand-in as the plug-in would raise them), and the screen printed as text.
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+public class HostSession
+{
+    public const float FrameTime = 1f / 30f;
+    const int DragSteps = 10;
+    readonly TextWriter output;
+
+    public HostSession(TextWriter output, string firstScene)
+    {
+        this.output = output;
+        Engine.SceneLoader = Scenes.Build;
+        Engine.LoadLevelNow(firstScene);
+        Frame();
+    }
+
+    /// <summary>
+    /// Runs one command; false after quit.
+    /// </summary>
+    public bool Run(string line)
+    {
+        string[] words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0) {
+            return true;
+        }
+        string rest = line.Trim().Substring(words[0].Length).Trim();
+        switch (words[0]) {
+            case "tap": Tap(rest); break;
+            case "drag": Drag(words[1], Number(words[2]), Number(words[3])); break;
+            case "key": Input.SetKeyDown((KeyCode)Enum.Parse(typeof(KeyCode), rest, true)); Frame(); break;
+            case "wheel": Wheel(words[1], words[2] == "up"); break;
+            case "click": GUILayout.Click(rest); Frame(); break;
+            case "wait": Wait(Number(rest)); break;
+            case "show": Show(); break;
+            case "quit": Engine.Quit(); return false;
+            default: output.WriteLine("unknown command: " + words[0]); break;
+        }
+        return true;
+    }
+
+    static float Number(string text)
+    {
+        return float.Parse(text, CultureInfo.InvariantCulture);
+    }
+
+    void Frame()
+    {
+        Engine.Step(FrameTime);
+    }
+
+    public void Wait(float seconds)
+    {
+        for (float waited = 0f; waited < seconds; waited += FrameTime) {
+            Frame();
+        }
+    }
+
+    /// <summary>
+    /// The screen point of the named active object that takes touches; the one nearest the camera
+    /// wins, as the game's own pick does.
+    /// </summary>
+    Vector2? ScreenPointOf(string name)
+    {
+        Collider target = Engine.Objects
+            .Where(o => o.name == name && o.activeInHierarchy)
+            .Select(o => o.GetComponent<Collider>())
+            .Where(c => c != null && c.enabled)
+            .OrderBy(c => c.bounds.center.z)
+            .FirstOrDefault();
+        if (target == null) {
+            output.WriteLine("nothing named " + name + " to touch");
+            return null;
+        }
+        return Camera.main.WorldToScreenPoint(target.bounds.center);
+    }
+
+    void Tap(string name)
+    {
+        Vector2? at = ScreenPointOf(name);
+        if (at == null) {
+            return;
+        }
+        Vector2 pos = at.Value;
+        Input.SetMousePosition(pos);
+        Input.SetMouseButton(0, true);
+        FingerGestures.RaiseFingerDown(0, pos);
+        Frame();
+        Input.SetMouseButton(0, false);
+        FingerGestures.RaiseFingerUp(0, pos, FrameTime);
+        FingerGestures.RaiseTap(pos);
+        Frame();
+    }
+
+    /// <summary>
+    /// Drags from the named object by world units, over several frames.
+    /// </summary>
+    void Drag(string name, float dx, float dy)
+    {
+        Vector2? at = ScreenPointOf(name);
+        if (at == null) {
+            return;
+        }
+        Vector2 start = at.Value;
+        Vector3 worldStep = new Vector3(dx, dy, 0f) * (1f / DragSteps);
+        Vector3 screenStep = Camera.main.WorldToScreenPoint(Camera.main.transform.position + worldStep) - Camera.main.WorldToScreenPoint(Camera.main.transform.position);
+        Vector2 step = screenStep;
+        Vector3 stepped = (Vector2)start;
+        Input.SetMousePosition(start);
+        Input.SetMouseButton(0, true);
+        FingerGestures.RaiseFingerDown(0, start);
+        FingerGestures.RaiseFingerMoveBegin(0, start);
+        FingerGestures.RaiseFingerDragBegin(0, start, start);
+        Frame();
+        Vector2 pos = start;
+        for (int i = 0; i < DragSteps; i++) {
+            stepped = stepped + screenStep;
+            pos = stepped;
+            Input.SetMousePosition(pos);
+            FingerGestures.RaiseFingerMove(0, pos);
+            FingerGestures.RaiseFingerDragMove(0, pos, step);
+            Frame();
+        }
+        Input.SetMouseButton(0, false);
+        FingerGestures.RaiseFingerMoveEnd(0, pos);
+        FingerGestures.RaiseFingerDragEnd(0, pos);
+        FingerGestures.RaiseFingerUp(0, pos, DragSteps * FrameTime);
+        Frame();
+    }
+
+    void Wheel(string name, bool up)
+    {
+        Vector2? at = ScreenPointOf(name);
+        if (at == null) {
+            return;
+        }
+        Input.SetMousePosition(at.Value);
+        Input.SetAxis("Mouse ScrollWheel", up ? 0.1f : -0.1f);
+        Frame();
+    }
+
+    /// <summary>
+    /// The scene, every active object that shows something, the GUI buttons, then what played and
+    /// what was logged since the last show.
+    /// </summary>
+    public void Show()
+    {
+        output.WriteLine("scene " + Application.loadedLevelName);
+        foreach (GameObject o in Engine.Objects.Where(o => o.activeInHierarchy)) {
+            foreach (tk2dTextMesh text in o.GetComponents<tk2dTextMesh>()) {
+                output.WriteLine("  " + o.name + ": \"" + text.text.Replace("\n", "\\n") + "\"");
+            }
+            foreach (tk2dBaseSprite sprite in o.GetComponents<tk2dBaseSprite>()) {
+                Vector3 p = o.transform.position;
+                output.WriteLine(string.Format(CultureInfo.InvariantCulture, "  {0} [{1}] at {2:0},{3:0}", o.name, sprite.spriteName, p.x, p.y));
+            }
+            foreach (AudioSource source in o.GetComponents<AudioSource>()) {
+                output.WriteLine(string.Format(CultureInfo.InvariantCulture, "  {0} sound volume {1:0.00}", o.name, source.volume));
+            }
+        }
+        foreach (string button in GUILayout.Drawn) {
+            output.WriteLine("  button \"" + button + "\"");
+        }
+        output.WriteLine("played: " + string.Join(", ", AudioSource.Played));
+        AudioSource.Played.Clear();
+        foreach (string entry in Debug.Logged) {
+            output.WriteLine("log " + entry.Split('\n')[0]);
+        }
+        Debug.Logged.Clear();
+    }
+}
