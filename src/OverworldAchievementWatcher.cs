@@ -28,20 +28,20 @@ public class OverworldAchievementWatcher : MonoBehaviour {
         }
 
         if (restored > 0) {
-            socialite.ReportAchievement("BuildingRestored", 100);
+            socialite.ReportAchievement("Spot of DIY", 100);
         }
         if (restored == buildings.Length) {
-            socialite.ReportAchievement("AllBuildingsRestored", 100);
+            socialite.ReportAchievement("Home Improved", 100);
         }
 
         if (IsMaxed(database, player.Weapon.WeaponType, player.Weapon.Material, player.Weapon.Sharpness)) {
-            socialite.ReportAchievement("WeaponMaxed", 100);
+            socialite.ReportAchievement("Excalibur", 100);
         }
         if (IsMaxed(database, player.Armour.ArmourType, player.Armour.ArmourMaterial, player.Armour.ArmourHardness)) {
-            socialite.ReportAchievement("ArmourMaxed", 100);
+            socialite.ReportAchievement("Shining Armor", 100);
         }
         if (IsMaxed(database, player.Shield.ShieldType, player.Shield.ShieldMaterial, player.Shield.ShieldSize)) {
-            socialite.ReportAchievement("ShieldMaxed", 100);
+            socialite.ReportAchievement("Shall Not Pass", 100);
         }
     }
 
