@@ -106,24 +106,21 @@ public class HostSession
         if (at == null) {
             return;
         }
-        Vector2 start = at.Value;
+        Vector3 start = (Vector2)at.Value;
         Vector3 worldStep = new Vector3(dx, dy, 0f) * (1f / DragSteps);
         Vector3 screenStep = Camera.main.WorldToScreenPoint(Camera.main.transform.position + worldStep) - Camera.main.WorldToScreenPoint(Camera.main.transform.position);
-        Vector2 step = screenStep;
-        Vector3 stepped = (Vector2)start;
         Input.SetMousePosition(start);
         Input.SetMouseButton(0, true);
         FingerGestures.RaiseFingerDown(0, start);
         FingerGestures.RaiseFingerMoveBegin(0, start);
         FingerGestures.RaiseFingerDragBegin(0, start, start);
         Frame();
-        Vector2 pos = start;
+        Vector3 pos = start;
         for (int i = 0; i < DragSteps; i++) {
-            stepped = stepped + screenStep;
-            pos = stepped;
+            pos = pos + screenStep;
             Input.SetMousePosition(pos);
             FingerGestures.RaiseFingerMove(0, pos);
-            FingerGestures.RaiseFingerDragMove(0, pos, step);
+            FingerGestures.RaiseFingerDragMove(0, pos, screenStep);
             Frame();
         }
         Input.SetMouseButton(0, false);
