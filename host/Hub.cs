@@ -159,4 +159,19 @@ public static partial class Scenes
         Sprite("Sparkle", "Sparkle", panel.completedEffectPrefab.transform, 0f, 0f);
         return panel;
     }
+
+    /// <summary>
+    /// The building-upgrade question every shop asks, shared by the shops' prefabs.
+    /// </summary>
+    static UpgradeConfirmationGui UpgradeConfirmationPrefab()
+    {
+        UpgradeConfirmationGui menu = Add<UpgradeConfirmationGui>(MenuRoot("UpgradeConfirmationGui"));
+        Transform t = menu.transform;
+        menu.descriptionMesh = Text("UpgradeDescription", "", t, 0f, 150f, -1f);
+        menu.costDisplay = Currency("UpgradeCost", t, 0f, 50f);
+        menu.confirmButton = Button("Confirm", "Confirm", t, 80f, -100f);
+        menu.confirmButtonTextMesh = menu.confirmButton.GetComponent<tk2dTextMesh>();
+        menu.cancelButton = Button("Cancel", "Back", t, -80f, -100f);
+        return menu;
+    }
 }
