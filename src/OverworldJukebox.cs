@@ -45,7 +45,7 @@ public class OverworldJukebox : MonoBehaviour {
         oneShotSource.PlayOneShot(DoorOpen);
     }
     internal void PlayDoorClose() {
-        oneShotSource.PlayOneShot(DoorOpen);
+        oneShotSource.PlayOneShot(DoorClose);
     }
     /// <summary>
     /// Looked up once and cached; returns null if no jukebox is in the scene, and a cached one that
