@@ -80,8 +80,12 @@ namespace UnityEngine {
             }
         }
 
-        /// <summary>Drops every object, coroutine and pending action, for tests.</summary>
+        /// <summary>Drops every object, coroutine and pending action, for tests; behaviours get
+        /// OnDestroy first, so they let go of static events as at the application's end.</summary>
         public static void Reset() {
+            foreach (MonoBehaviour b in all.Where(g => !g.destroyed).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList()) {
+                SendDestroyMessages(b);
+            }
             foreach (GameObject go in all) {
                 go.destroyed = true;
                 foreach (Component c in go.components) c.destroyed = true;
