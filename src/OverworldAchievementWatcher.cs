@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Reports the hub's achievements through Socialite: restoring buildings and fully upgrading the
-/// weapon, armour and shield.
+/// weapon, armour, staff and shield.
 /// </summary>
 public class OverworldAchievementWatcher : MonoBehaviour {
     /// <summary>
@@ -17,6 +17,7 @@ public class OverworldAchievementWatcher : MonoBehaviour {
             OverworldActioner.Blacksmith,
             OverworldActioner.Armourer,
             OverworldActioner.Jeweler,
+            OverworldActioner.Puzzled,
             OverworldActioner.Trainer,
             OverworldActioner.Shieldmaker
         };
@@ -40,8 +41,11 @@ public class OverworldAchievementWatcher : MonoBehaviour {
         if (IsMaxed(database, player.Armour.ArmourType, player.Armour.ArmourMaterial, player.Armour.ArmourHardness)) {
             socialite.ReportAchievement("Shining Armor", 100);
         }
-        if (IsMaxed(database, player.Shield.ShieldType, player.Shield.ShieldMaterial, player.Shield.ShieldSize)) {
+        if (IsMaxed(database, player.Ring.RingSetting, player.Ring.RingMaterial, player.Ring.RingDecoration)) {
             socialite.ReportAchievement("Shall Not Pass", 100);
+        }
+        if (IsMaxed(database, player.Shield.ShieldType, player.Shield.ShieldMaterial, player.Shield.ShieldSize)) {
+            socialite.ReportAchievement("Vibranium", 100);
         }
     }
 
