@@ -150,9 +150,11 @@ public class HostSession
         output.WriteLine("scene " + Application.loadedLevelName);
         foreach (GameObject o in Engine.Objects.Where(o => o.activeInHierarchy)) {
             foreach (tk2dTextMesh text in o.GetComponents<tk2dTextMesh>()) {
-                output.WriteLine("  " + o.name + ": \"" + text.text.Replace("\n", "\\n") + "\"");
+                Color c = text.color;
+                string tint = c.Equals(Color.white) ? "" : string.Format(CultureInfo.InvariantCulture, " colour {0:0.#},{1:0.#},{2:0.#}", c.r, c.g, c.b);
+                output.WriteLine("  " + o.name + ": \"" + text.text.Replace("\n", "\\n") + "\"" + tint);
             }
-            foreach (tk2dBaseSprite sprite in o.GetComponents<tk2dBaseSprite>()) {
+            foreach (tk2dBaseSprite sprite in o.GetComponents<tk2dBaseSprite>().Where(s => s.renderer.enabled)) {
                 Vector3 p = o.transform.position;
                 output.WriteLine(string.Format(CultureInfo.InvariantCulture, "  {0} [{1}] at {2:0},{3:0}", o.name, sprite.spriteName, p.x, p.y));
             }

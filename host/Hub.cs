@@ -56,6 +56,10 @@ public static partial class Scenes
         actioner.openDoorSprite = Sprite("EndDoor", "DoorOpen", null, 150f, -170f, 1f);
         actioner.doorOpenPoint = points["DoorOpen"];
         actioner.restoreGui = RestoreMenu();
+        actioner.blacksmithGui = BlacksmithMenu();
+        actioner.armourerGui = ArmourerMenu();
+        actioner.jewelerGui = JewelerMenu();
+        actioner.shieldmakerGui = ShieldmakerMenu();
         actioner.dungeonGui = DungeonSelectMenu();
         actioner.transitionPrefab = TransitionPrefab();
     }
