@@ -80,8 +80,12 @@ namespace UnityEngine {
             }
         }
 
-        /// <summary>Drops every object, coroutine and pending action, for tests.</summary>
+        /// <summary>Drops every object (OnDestroy is sent, so static subscriptions end), coroutine and
+        /// pending action, for tests.</summary>
         public static void Reset() {
+            foreach (GameObject go in all.ToList()) {
+                if (go.transform.parent == null) DestroyNow(go);
+            }
             foreach (GameObject go in all) {
                 go.destroyed = true;
                 foreach (Component c in go.components) c.destroyed = true;
