@@ -150,7 +150,8 @@ public class HostSession
         output.WriteLine("scene " + Application.loadedLevelName);
         foreach (GameObject o in Engine.Objects.Where(o => o.activeInHierarchy)) {
             foreach (tk2dTextMesh text in o.GetComponents<tk2dTextMesh>()) {
-                output.WriteLine("  " + o.name + ": \"" + text.text.Replace("\n", "\\n") + "\"");
+                string tint = text.color.Equals(Color.white) ? "" : string.Format(CultureInfo.InvariantCulture, " colour {0:0.##},{1:0.##},{2:0.##}", text.color.r, text.color.g, text.color.b);
+                output.WriteLine("  " + o.name + ": \"" + text.text.Replace("\n", "\\n") + "\"" + tint);
             }
             foreach (tk2dBaseSprite sprite in o.GetComponents<tk2dBaseSprite>()) {
                 Vector3 p = o.transform.position;

@@ -323,14 +323,16 @@ using Random = UnityEngine.Random;
         {
             if (Locator.Portrait)
                 MoveToRank(false);
-            QuickSwitchRank(false);
+            else
+                QuickSwitchRank(false);
         }
 
         private void rankRightButton_OnTap(object sender, EventArgs e)
         {
             if (Locator.Portrait)
                 MoveToRank(true);
-            QuickSwitchRank(true);
+            else
+                QuickSwitchRank(true);
         }
 
         /// <summary>
