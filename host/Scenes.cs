@@ -11,6 +11,7 @@ public static partial class Scenes
     {
         switch (name) {
             case "NewOverworld": Hub(); break;
+            case "testbed": Testbed(); break;
             default: Debug.LogError("This host builds no scene named " + name); break;
         }
     }
