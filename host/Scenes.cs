@@ -12,6 +12,7 @@ public static partial class Scenes
         switch (name) {
             case "NewOverworld": Hub(); break;
             case "EndgameScene": Endgame(); break;
+            case "testbed": Testbed(); break;
             default: Debug.LogError("This host builds no scene named " + name); break;
         }
     }
