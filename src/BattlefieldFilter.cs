@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Passes costs, damage and chances through the battlefield's modifiers. No potion or rank
-/// modifier is defined, so every filter returns the value it is given.
+/// Passes costs, damage and chances through the active potions and the acquired perks. Each potion
+/// or perk acting on a value adds its percent to 100: a potion's +20 and a perk's -10 make 110%, so
+/// a cost of 300 becomes 330. With none acting, every filter returns the value it is given.
 /// </summary>
 public class BattlefieldFilter : MonoBehaviour {
 
@@ -16,45 +17,74 @@ public class BattlefieldFilter : MonoBehaviour {
     }
 
     public int ArmourUpgradeCost(int cost) {
-        return cost;
+        return Change(PotionEffect.ArmourUpgradeCost, cost);
     }
 
     public int BuildingCost(int cost) {
-        return cost;
+        return Change(PotionEffect.BuildingCost, cost);
     }
 
     public int BuildingUpgradeCost(int cost) {
-        return cost;
+        return Change(PotionEffect.BuildingUpgradeCost, cost);
     }
 
     public int ShieldUpgradeCost(int cost) {
-        return cost;
+        return Change(PotionEffect.ShieldUpgradeCost, cost);
     }
 
     public int StaffUpgradeCost(int cost) {
-        return cost;
+        return Change(PotionEffect.StaffUpgradeCost, cost);
     }
 
     public int WeaponUpgradeCost(int cost) {
-        return cost;
+        return Change(PotionEffect.WeaponUpgradeCost, cost);
     }
 
     public int WeaponDamage(int damage) {
-        return damage;
+        return Change(PotionEffect.WeaponDamage, damage);
     }
 
     public float CriticalStrikeChance(float chance) {
-        return chance;
+        return chance * Percent(PotionEffect.CriticalStrikeChance) / 100f;
     }
 
     public float StaffEffectChance(float chance) {
-        return chance;
+        return chance * Percent(PotionEffect.StaffEffectChance) / 100f;
     }
 
     /// <summary>
     /// The boost each chain match gives, counted in matched items: 5 is one unit of chase progress.
     /// </summary>
     public int ChainBoostTime() {
-        return 5;
+        return Change(PotionEffect.ChainBoostTime, 5);
+    }
+
+    private int Change(PotionEffect value, int amount) {
+        return Mathf.RoundToInt(amount * Percent(value) / 100f);
+    }
+
+    /// <summary>
+    /// 100 plus the percents of the active potions and acquired perks that act on the value.
+    /// </summary>
+    private int Percent(PotionEffect value) {
+        int percent = 100;
+        Database database = ObjectBroker.Get().Database;
+        foreach (Potion potion in database.AllPotions) {
+            if (!SerialisationHelper.IsPotionActive(potion.PotionName)) {
+                continue;
+            }
+            if (potion.PositiveEffect == value) {
+                percent += potion.PositivePercent;
+            }
+            if (potion.NegativeEffect == value) {
+                percent += potion.NegativePercent;
+            }
+        }
+        foreach (Perk perk in database.AllPerks) {
+            if (perk.Aquired && perk.Effect == value) {
+                percent += perk.Percent;
+            }
+        }
+        return percent;
     }
 }

@@ -160,33 +160,42 @@ public static class DatabaseContent {
         }
     }
 
+    /// <summary>
+    /// Each perk makes one value of the BattlefieldFilter better by its percent.
+    /// </summary>
     private static void FillPerks(Database database) {
-        database.AllPerks.Add(Perk.Create("Quick Hands", "More time at the start of a run", 100, 100, 1));
-        database.AllPerks.Add(Perk.Create("Thrifty", "Shops cost a little less", 150, 200, 1));
-        database.AllPerks.Add(Perk.Create("Strong Arm", "Weapons hit a little harder", 400, 500, 2));
-        database.AllPerks.Add(Perk.Create("Keen Eye", "Find items more often", 500, 700, 2));
-        database.AllPerks.Add(Perk.Create("Focus", "Staff effects trigger more often", 1000, 1500, 3));
-        database.AllPerks.Add(Perk.Create("Second Wind", "Food gives more time", 2000, 3000, 4));
+        database.AllPerks.Add(Perk.Create("Haggler", "Restoring buildings costs 10% less", 100, 100, 1, PotionEffect.BuildingCost, -10));
+        database.AllPerks.Add(Perk.Create("Thrifty", "Building upgrades cost 10% less", 150, 200, 1, PotionEffect.BuildingUpgradeCost, -10));
+        database.AllPerks.Add(Perk.Create("Strong Arm", "Weapons deal 10% more damage", 400, 500, 2, PotionEffect.WeaponDamage, 10));
+        database.AllPerks.Add(Perk.Create("Keen Eye", "Critical hits are 10% more likely", 500, 700, 2, PotionEffect.CriticalStrikeChance, 10));
+        database.AllPerks.Add(Perk.Create("Focus", "Staff effects are 10% more likely", 1000, 1500, 3, PotionEffect.StaffEffectChance, 10));
+        database.AllPerks.Add(Perk.Create("Second Wind", "Chain boosts are 20% bigger", 2000, 3000, 4, PotionEffect.ChainBoostTime, 20));
     }
 
     /// <summary>
-    /// One potion per rank from 1 to 9.
+    /// One potion per rank from 1 to 9; each raises one value of the BattlefieldFilter and lowers
+    /// another, one for the better and one for the worse.
     /// </summary>
     private static void FillPotions(Database database) {
-        string[][] rows = new string[][] {
-            new[] { "Potion of Wealth", "More gold from monsters", "Monsters are tougher" },
-            new[] { "Potion of Timber", "More wood from matches", "Less stone from matches" },
-            new[] { "Potion of Masonry", "More stone from matches", "Less wood from matches" },
-            new[] { "Potion of Might", "Weapons hit harder", "Staff hits weaker" },
-            new[] { "Potion of Sorcery", "Staff hits harder", "Weapons hit weaker" },
-            new[] { "Potion of Haste", "Run faster", "Less time from food" },
-            new[] { "Potion of Fortune", "Find more items", "Chests are rarer" },
-            new[] { "Potion of Glory", "Higher score", "Monsters hit harder" },
-            new[] { "Potion of Ruin", "Much higher score", "Everything is harder" }
-        };
-        for (int i = 0; i < rows.Length; i++) {
-            database.AllPotions.Add(Potion.Create(rows[i][0], rows[i][1], rows[i][2], "Potion" + (i + 1), database.AllRanks[i]));
-        }
+        List<Rank> ranks = database.AllRanks;
+        database.AllPotions.Add(Potion.Create("Potion of Thrift", "Restoring buildings costs 20% less", "Building upgrades cost 20% more", "Potion1", ranks[0],
+            PotionEffect.BuildingCost, -20, PotionEffect.BuildingUpgradeCost, 20));
+        database.AllPotions.Add(Potion.Create("Potion of Might", "Weapons deal 20% more damage", "Critical hits are 20% less likely", "Potion2", ranks[1],
+            PotionEffect.WeaponDamage, 20, PotionEffect.CriticalStrikeChance, -20));
+        database.AllPotions.Add(Potion.Create("Potion of Precision", "Critical hits are 20% more likely", "Weapons deal 20% less damage", "Potion3", ranks[2],
+            PotionEffect.CriticalStrikeChance, 20, PotionEffect.WeaponDamage, -20));
+        database.AllPotions.Add(Potion.Create("Potion of Sorcery", "Staff effects are 20% more likely", "Chain boosts are 40% smaller", "Potion4", ranks[3],
+            PotionEffect.StaffEffectChance, 20, PotionEffect.ChainBoostTime, -40));
+        database.AllPotions.Add(Potion.Create("Potion of Haste", "Chain boosts are 40% bigger", "Staff effects are 20% less likely", "Potion5", ranks[4],
+            PotionEffect.ChainBoostTime, 40, PotionEffect.StaffEffectChance, -20));
+        database.AllPotions.Add(Potion.Create("Potion of Steel", "Weapon upgrades cost 20% less", "Armour upgrades cost 20% more", "Potion6", ranks[5],
+            PotionEffect.WeaponUpgradeCost, -20, PotionEffect.ArmourUpgradeCost, 20));
+        database.AllPotions.Add(Potion.Create("Potion of Warding", "Armour upgrades cost 20% less", "Shield upgrades cost 20% more", "Potion7", ranks[6],
+            PotionEffect.ArmourUpgradeCost, -20, PotionEffect.ShieldUpgradeCost, 20));
+        database.AllPotions.Add(Potion.Create("Potion of Bulwark", "Shield upgrades cost 20% less", "Staff upgrades cost 20% more", "Potion8", ranks[7],
+            PotionEffect.ShieldUpgradeCost, -20, PotionEffect.StaffUpgradeCost, 20));
+        database.AllPotions.Add(Potion.Create("Potion of Gems", "Staff upgrades cost 20% less", "Weapon upgrades cost 20% more", "Potion9", ranks[8],
+            PotionEffect.StaffUpgradeCost, -20, PotionEffect.WeaponUpgradeCost, 20));
     }
 
     /// <summary>
@@ -217,7 +226,7 @@ public static class DatabaseContent {
         database.ProTips.Add(ProTip.Create("Matching two or three sets at once scores a double or triple strike."));
         database.ProTips.Add(ProTip.Create("Wood and stone restore and upgrade the buildings in town."));
         database.ProTips.Add(ProTip.Create("Armoured monsters shrug off swords; use your staff on them."));
-        database.ProTips.Add(ProTip.Create("Potions make runs harder but raise your score."));
+        database.ProTips.Add(ProTip.Create("Each potion makes one thing better and another worse."));
     }
 
     private static void FillBreakyTiles(Database database) {

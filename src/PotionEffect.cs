@@ -1,6 +1,17 @@
 /// <summary>
-/// An effect of a quaffed potion.
+/// A value the BattlefieldFilter changes, one per filter method; potions and perks name the values
+/// they act on.
 /// </summary>
 public enum PotionEffect {
-    None
+    None,
+    ArmourUpgradeCost,
+    BuildingCost,
+    BuildingUpgradeCost,
+    ShieldUpgradeCost,
+    StaffUpgradeCost,
+    WeaponUpgradeCost,
+    WeaponDamage,
+    CriticalStrikeChance,
+    StaffEffectChance,
+    ChainBoostTime
 }
