@@ -32,9 +32,9 @@ public class HostSession
         string rest = line.Trim().Substring(words[0].Length).Trim();
         switch (words[0]) {
             case "tap": Tap(rest); break;
-            case "drag": Drag(words[1], Number(words[2]), Number(words[3])); break;
+            case "drag": Drag(string.Join(" ", words, 1, words.Length - 3), Number(words[words.Length - 2]), Number(words[words.Length - 1])); break;
             case "key": Input.SetKeyDown((KeyCode)Enum.Parse(typeof(KeyCode), rest, true)); Frame(); break;
-            case "wheel": Wheel(words[1], words[2] == "up"); break;
+            case "wheel": Wheel(string.Join(" ", words, 1, words.Length - 2), words[words.Length - 1] == "up"); break;
             case "click": GUILayout.Click(rest); Frame(); break;
             case "wait": Wait(Number(rest)); break;
             case "show": Show(); break;
@@ -63,7 +63,7 @@ public class HostSession
 
     /// <summary>
     /// The screen point of the named active object that takes touches; the one nearest the camera
-    /// wins, as the game's own pick does.
+    /// wins, as the game's own pick does. Else the point where that text is shown.
     /// </summary>
     Vector2? ScreenPointOf(string name)
     {
@@ -74,6 +74,10 @@ public class HostSession
             .OrderBy(c => c.bounds.center.z)
             .FirstOrDefault();
         if (target == null) {
+            GameObject shown = Engine.Objects.FirstOrDefault(o => o.activeInHierarchy && o.GetComponents<tk2dTextMesh>().Any(t => t.text == name));
+            if (shown != null) {
+                return Camera.main.WorldToScreenPoint(shown.transform.position);
+            }
             output.WriteLine("nothing named " + name + " to touch");
             return null;
         }

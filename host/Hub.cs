@@ -57,6 +57,8 @@ public static partial class Scenes
         actioner.doorOpenPoint = points["DoorOpen"];
         actioner.restoreGui = RestoreMenu();
         actioner.dungeonGui = DungeonSelectMenu();
+        actioner.trainerGui = TrainerMenu();
+        actioner.puzzleGui = AlchemistMenu();
         actioner.transitionPrefab = TransitionPrefab();
     }
 

@@ -1,11 +1,13 @@
 using UnityEngine;
 
 /// <summary>
-/// One perk row in the trainer's list: its costs, whether it is trained, greyed when the hero
-/// lacks the experience.
+/// One perk row in the trainer's list: its name, what it does, its costs, whether it is trained,
+/// greyed when the hero lacks the experience.
 /// </summary>
 public class PerkHeader : ScrollingListItem {
     public Perk _underlyingPerk;
+    public tk2dTextMesh _nameMesh;
+    public tk2dTextMesh _descriptionMesh;
     public tk2dTextMesh _costMesh;
     public tk2dTextMesh _statusMesh;
     public tk2dSprite _theBackgroundImage;
@@ -16,6 +18,8 @@ public class PerkHeader : ScrollingListItem {
     }
 
     public void Init(bool affordable) {
+        _nameMesh.SetText(UnderlyingPerk.PerkName);
+        _descriptionMesh.SetText(UnderlyingPerk.Description);
         _costMesh.SetText(UnderlyingPerk.ExperienceCost + " Exp " + UnderlyingPerk.GoldCost + " Gold");
         _costMesh.color = (affordable || UnderlyingPerk.Aquired) ? Color.white : Color.grey;
         _costMesh.Commit();
