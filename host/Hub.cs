@@ -61,6 +61,8 @@ public static partial class Scenes
         actioner.jewelerGui = JewelerMenu();
         actioner.shieldmakerGui = ShieldmakerMenu();
         actioner.dungeonGui = DungeonSelectMenu();
+        actioner.trainerGui = TrainerMenu();
+        actioner.puzzleGui = AlchemistMenu();
         actioner.transitionPrefab = TransitionPrefab();
     }
 
