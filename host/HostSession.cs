@@ -63,7 +63,8 @@ public class HostSession
 
     /// <summary>
     /// The screen point of the named active object that takes touches; the one nearest the camera
-    /// wins, as the game's own pick does. Else the point where that text is shown.
+    /// wins, as the game's own pick does. Where no object has that name, the point where that text
+    /// is shown.
     /// </summary>
     Vector2? ScreenPointOf(string name)
     {
@@ -74,7 +75,8 @@ public class HostSession
             .OrderBy(c => c.bounds.center.z)
             .FirstOrDefault();
         if (target == null) {
-            GameObject shown = Engine.Objects.FirstOrDefault(o => o.activeInHierarchy && o.GetComponents<tk2dTextMesh>().Any(t => t.text == name));
+            GameObject shown = Engine.Objects.Any(o => o.name == name && o.activeInHierarchy) ? null
+                : Engine.Objects.FirstOrDefault(o => o.activeInHierarchy && o.GetComponents<tk2dTextMesh>().Any(t => t.text == name));
             if (shown != null) {
                 return Camera.main.WorldToScreenPoint(shown.transform.position);
             }

@@ -26,14 +26,8 @@ public abstract class GameScene : IDisposable
         Engine.LoadLevelNow("test");
     }
 
-    /// <summary>
-    /// Unloads the scene first, so its objects' OnDestroy takes their handlers off the plug-in's
-    /// static events.
-    /// </summary>
     public void Dispose()
     {
-        Engine.SceneLoader = _ => { };
-        Engine.LoadLevelNow("");
         Engine.Reset();
         Directory.Delete(SaveFolder, true);
     }
