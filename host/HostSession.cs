@@ -98,11 +98,15 @@ public class HostSession
     }
 
     /// <summary>
-    /// Drags from the named object by world units, over several frames.
+    /// Drags from the named object, or from the world point "X,Y", by world units, over several
+    /// frames.
     /// </summary>
     void Drag(string name, float dx, float dy)
     {
-        Vector2? at = ScreenPointOf(name);
+        string[] point = name.Split(',');
+        Vector2? at = point.Length == 2
+            ? (Vector2)Camera.main.WorldToScreenPoint(new Vector3(Number(point[0]), Number(point[1]), 0f))
+            : ScreenPointOf(name);
         if (at == null) {
             return;
         }
@@ -142,13 +146,19 @@ public class HostSession
     }
 
     /// <summary>
-    /// The scene, every active object that shows something, the GUI buttons, then what played and
-    /// what was logged since the last show.
+    /// The scene, every active object that shows something (the board's tiles as rows of letters,
+    /// top row first; pooled items parked in their pool left out), the GUI buttons, then what
+    /// played and what was logged since the last show.
     /// </summary>
     public void Show()
     {
         output.WriteLine("scene " + Application.loadedLevelName);
-        foreach (GameObject o in Engine.Objects.Where(o => o.activeInHierarchy)) {
+        TheGrid grid = UnityEngine.Object.FindObjectOfType<TheGrid>();
+        for (int y = grid == null ? -1 : grid.YSize - 1; y >= 0; y--) {
+            output.WriteLine("  " + string.Concat(grid.GetRow(y).Select(tile => tile == null ? '.' : "PMKIBSWX0"[(int)tile.breaky.BlockType])));
+        }
+        foreach (GameObject o in Engine.Objects.Where(o => o.activeInHierarchy && !o.GetComponent<GridObject>()
+            && !(o.transform.parent && o.transform.parent.GetComponent<ObjectPool>()))) {
             foreach (tk2dTextMesh text in o.GetComponents<tk2dTextMesh>()) {
                 output.WriteLine("  " + o.name + ": \"" + text.text.Replace("\n", "\\n") + "\"");
             }

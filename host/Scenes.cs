@@ -11,6 +11,8 @@ public static partial class Scenes
     {
         switch (name) {
             case "NewOverworld": Hub(); break;
+            case "testbed": Testbed(); break;
+            case "puzzle": Puzzle(); break;
             default: Debug.LogError("This host builds no scene named " + name); break;
         }
     }

@@ -69,10 +69,10 @@ namespace UnityEngine {
 
         public Component AddComponent(Type componentType) {
             Component c = (Component)Activator.CreateInstance(componentType, true);
-            // As Unity's serializer does, serialized lists and arrays start empty, never null.
+            // As Unity's serializer does, serialized lists and one-dimensional arrays start empty, never null.
             foreach (System.Reflection.FieldInfo f in componentType.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic)) {
                 bool serialized = f.IsPublic || f.IsDefined(typeof(SerializeField), false);
-                bool listType = f.FieldType.IsArray || (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>));
+                bool listType = f.FieldType.IsArray && f.FieldType.GetArrayRank() == 1 || (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>));
                 if (serialized && listType && f.GetValue(c) == null) {
                     f.SetValue(c, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
                 }

@@ -40,11 +40,12 @@ public abstract class HostScene : GameScene
 {
     readonly StringWriter screen = new StringWriter();
     HostSession session;
+    protected string FirstScene = "NewOverworld";
 
     protected string Play(params string[] commands)
     {
         if (session == null) {
-            session = new HostSession(screen, "NewOverworld");
+            session = new HostSession(screen, FirstScene);
         }
         screen.GetStringBuilder().Clear();
         foreach (string command in commands) {
