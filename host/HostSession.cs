@@ -154,8 +154,10 @@ public class HostSession
     {
         output.WriteLine("scene " + Application.loadedLevelName);
         TheGrid grid = UnityEngine.Object.FindObjectOfType<TheGrid>();
-        for (int y = grid == null ? -1 : grid.YSize - 1; y >= 0; y--) {
-            output.WriteLine("  " + string.Concat(grid.GetRow(y).Select(tile => tile == null ? '.' : "PMKIBSWX0"[(int)tile.breaky.BlockType])));
+        if (grid) {
+            for (int y = grid.YSize - 1; y >= 0; y--) {
+                output.WriteLine("  " + string.Concat(grid.GetRow(y).Select(tile => tile ? "PMKIBSWX0"[(int)tile.breaky.BlockType] : '.')));
+            }
         }
         foreach (GameObject o in Engine.Objects.Where(o => o.activeInHierarchy && !o.GetComponent<GridObject>()
             && !(o.transform.parent && o.transform.parent.GetComponent<ObjectPool>()))) {
