@@ -13,6 +13,7 @@ public static partial class Scenes
             case "NewOverworld": Hub(); break;
             case "EndgameScene": Endgame(); break;
             case "testbed": Testbed(); break;
+            case "puzzle": Puzzle(); break;
             default: Debug.LogError("This host builds no scene named " + name); break;
         }
     }
