@@ -72,10 +72,15 @@ public class BoardLoader : MonoBehaviour {
 
     /// <summary>
     /// True when the tile and the two placed cells to its left, or the two below it, would match:
-    /// their non-wild types are all the same.
+    /// their non-wild types are all the same. A wild beside or on a wild counts too, since any
+    /// tile after two wilds would complete a run and no roll could place it.
     /// </summary>
     private bool CompletesRun(InactiveGridObject template, int x, int y) {
         var type = ((InactiveBreakyTile)template).BlockType;
+        if (type == BlockType.Wild && ((x >= 1 && _theGrid.GetGridItemAt(x - 1, y).breaky.BlockType == BlockType.Wild)
+                || (y >= 1 && _theGrid.GetGridItemAt(x, y - 1).breaky.BlockType == BlockType.Wild))) {
+            return true;
+        }
         if (x >= 2 && AllMatch(type, _theGrid.GetGridItemAt(x - 1, y), _theGrid.GetGridItemAt(x - 2, y))) {
             return true;
         }

@@ -103,6 +103,16 @@ public class BoardTests : HostScene
     }
 
     [Fact]
+    public void StartBoardsFillWithoutARunWhateverTheRolls()
+    {
+        Play();
+        for (int i = 0; i < 200; i++) {
+            Find<BoardLoader>().GenerateStartBoard(null);
+            Assert.Empty(Find<MatchHelper>().GetAllMatches());
+        }
+    }
+
+    [Fact]
     public void RunsTakeWildTilesOnEitherSideAndStopAtNullTiles()
     {
         Lay("", "0000000", "0000000", "0000000", "0000000", "SS0SS00", "XXKK000", "PPXMM00");
