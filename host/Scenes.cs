@@ -14,6 +14,10 @@ public static partial class Scenes
             case "EndgameScene": Endgame(); break;
             case "testbed": Testbed(); break;
             case "puzzle": Puzzle(); break;
+            case "room": MobRoom(); break;
+            case "levelselect": Add<LevelSelectGui>(Obj("LevelSelectGui", null, 0f, 0f)); break;
+            case "scenereload": Add<SceneReload>(Obj("SceneReload", null, 0f, 0f)); break;
+            case "explosion": Explosion(); break;
             default: Debug.LogError("This host builds no scene named " + name); break;
         }
     }
@@ -92,7 +96,8 @@ public static partial class Scenes
         Add<EventPublisher>(Obj("EventPublisher", null, 0f, 0f));
         Add<BattlefieldFilter>(Obj("BattlefieldFilter", null, 0f, 0f));
         GameObject hero = Engine.Prefab("Hero");
-        Add<Player>(hero);
+        Player heroPrefab = Add<Player>(hero);
+        heroPrefab._currentHitPoints = heroPrefab._totalHitPoints = 100;
         Add<PlayerLoader>(Obj("PlayerLoader", null, 0f, 0f)).playerPrefab = hero.GetComponent<Player>();
     }
 

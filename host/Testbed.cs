@@ -71,6 +71,7 @@ public static partial class Scenes
         smash._matchHelper = matchHelper;
         broker._gameDirector = smash;
         Chase(smash, broker._theShakeController);
+        DungeonHud();
     }
 
     /// <summary>

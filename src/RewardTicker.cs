@@ -47,8 +47,6 @@ public class RewardTicker : MonoBehaviour
         thisTickerType = Helpers.RollValueByChart(chart);
 
         GenerateTickerDescriptors();
-        // The descriptor table has no Experience entry, so rolling Experience fails this lookup
-        // with KeyNotFoundException.
         thisTickerDescriptor = tickerDescriptors[thisTickerType];
         thisDescriptorTarget = Helpers.RollValueByChart(thisTickerDescriptor.targetRollchart);
         amountSprite.SetSpriteTo(thisTickerDescriptor.iconName);
@@ -67,7 +65,7 @@ public class RewardTicker : MonoBehaviour
     }
 
     /// <summary>
-    /// All four resource types share the same target table. For example, with rankMulti 5 a roll of
+    /// All five resource types share the same target table. For example, with rankMulti 5 a roll of
     /// target 40 at 3 per second counts to 200 at 15 per second, which takes about 13 seconds.
     /// </summary>
     void GenerateTickerDescriptors()
@@ -131,6 +129,15 @@ public class RewardTicker : MonoBehaviour
                 {20, new TickerDescriptorTarget() {incrementPerSecond = 3.6f, target = 50}},
                 {10, new TickerDescriptorTarget() {incrementPerSecond = 4.2f, target = 70}},
             })
+        };
+
+        tickerDescriptors[ResourceType.Experience] = new TickerDescriptor()
+        {
+            topColor = new Color(120f/255f, 200f/255f, 1f),
+            bottomColor = new Color(80f/255f, 150f/255f, 220f/255f),
+            iconName = "ExperienceIcon",
+            iconScale = 1f,
+            targetRollchart = tickerDescriptors[ResourceType.Gold].targetRollchart
         };
 
     }
