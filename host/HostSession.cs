@@ -167,14 +167,17 @@ public class HostSession
         }
         foreach (GameObject o in Engine.Objects.Where(o => o.activeInHierarchy && !o.GetComponent<GridObject>()
             && !(o.transform.parent && o.transform.parent.GetComponent<ObjectPool>()))) {
-            foreach (tk2dTextMesh text in o.GetComponents<tk2dTextMesh>()) {
+            foreach (tk2dTextMesh text in o.GetComponents<tk2dTextMesh>().Where(t => t.color.a > 0f)) {
                 Color c = text.color;
                 string tint = c.Equals(Color.white) ? "" : string.Format(CultureInfo.InvariantCulture, " colour {0:0.#},{1:0.#},{2:0.#}", c.r, c.g, c.b);
                 output.WriteLine("  " + o.name + ": \"" + text.text.Replace("\n", "\\n") + "\"" + tint);
             }
             foreach (tk2dBaseSprite sprite in o.GetComponents<tk2dBaseSprite>().Where(s => s.renderer.enabled)) {
                 Vector3 p = o.transform.position;
-                output.WriteLine(string.Format(CultureInfo.InvariantCulture, "  {0} [{1}] at {2:0},{3:0}", o.name, sprite.spriteName, p.x, p.y));
+                Color c = sprite.color;
+                string scale = sprite.scale.x == 1f ? "" : string.Format(CultureInfo.InvariantCulture, " scale {0:0.#}", sprite.scale.x);
+                string tint = c.Equals(Color.white) ? "" : string.Format(CultureInfo.InvariantCulture, " colour {0:0.#},{1:0.#},{2:0.#}", c.r, c.g, c.b);
+                output.WriteLine(string.Format(CultureInfo.InvariantCulture, "  {0} [{1}]{2} at {3:0},{4:0}", o.name, sprite.spriteName, scale, p.x, p.y) + tint);
             }
             foreach (AudioSource source in o.GetComponents<AudioSource>()) {
                 output.WriteLine(string.Format(CultureInfo.InvariantCulture, "  {0} sound volume {1:0.00}", o.name, source.volume));

@@ -74,16 +74,20 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// What SmashDirector's start and frames reach, in its plainest form: the hero, the pursuer,
-    /// one blank room with its door, the distance score and the rush's prefabs.
+    /// What SmashDirector's start and frames reach: the hero (its collider takes the obstacles'
+    /// trigger overlaps to the interaction controller on it), the pursuer, blank rooms with a door
+    /// and an obstacle slot (its three tiles stand level with the hero), the obstacle prefab and its
+    /// tile pool, the distance score and the rush's prefabs.
     /// </summary>
     static void Chase(SmashDirector smash, ShakeController shake)
     {
         smash.startPos = new Vector3(-60f, 60f, -2f);
         smash.endPos = new Vector3(60f, 60f, -2f);
         Add<InventoryController>(Obj("InventoryController", null, 0f, 0f));
-        Add<ColorChrome>(Obj("ColorChrome", null, 0f, 0f));
-        Add<SmashInteractionController>(Obj("SmashInteractionController", null, 0f, 0f));
+        ColorChrome chrome = Add<ColorChrome>(Obj("ColorChrome", null, 0f, 0f));
+        chrome.chromeSprites = new[] { Sprite("Chrome", "Chrome", chrome.transform, 0f, 60f, 8f) };
+        chrome.chromeSprites[0].color = new Color(0.5f, 0.5f, 0.5f);
+        smash._chaseIndicator = Add<ChaseIndicator>(Obj("ChaseIndicator", null, 0f, 0f));
 
         Transform roomParent = Obj("Rooms", null, 0f, 60f, 5f).transform;
         SmashRoomController rooms = Add<SmashRoomController>(Obj("SmashRoomController", null, 0f, 0f));
@@ -94,25 +98,41 @@ public static partial class Scenes
         Room room = Add<Room>(Engine.Prefab("Room"));
         room._backgroundSprite = Sprite("RoomBackground", "Room", room.transform, 0f, 0f);
         room.doorLocation = Obj("DoorLocation", room.transform, -20f, 0f).transform;
+        room.componentLocations = new[] { Obj("ComponentLocation", room.transform, 30f, -8.7f).transform };
         rooms._generator = Add<SmashRoomGenerator>(Obj("SmashRoomGenerator", null, 0f, 0f));
         rooms._generator.roomPrefabs.Add(room);
         rooms._generator.currentRoomPrefab = room;
         rooms._generator._smashDirector = smash;
         rooms._generator._matchHelper = smash._matchHelper;
 
+        // The obstacle: a trigger as tall as its three stacked tiles, which come from the tile pool.
+        rooms._generator.smashComponentPrefab = Add<SmashComponent>(Engine.Prefab("SmashComponent"));
+        Collider trigger = Add<Collider>(rooms._generator.smashComponentPrefab.gameObject);
+        trigger.isTrigger = true;
+        trigger.center = new Vector3(0f, 8.7f, 0f);
+        trigger.size = new Vector3(8f, 26f, 20f);
+        TilePool tilePool = Add<TilePool>(Obj("TilePool", null, 0f, 0f));
+        tilePool.breakyPrefab = Add<BreakyTile>(SpritePrefab("ObstacleTile").gameObject);
+        rooms._generator._tilePool = tilePool;
+        Object.FindObjectOfType<ObjectBroker>()._tilePool = tilePool;
+
         SmashInGameCharacter character = Add<SmashInGameCharacter>(Obj("Character", null, -80f, 60f, -2f));
         character.animationComponent = Add<tk2dAnimatedSprite>(character.gameObject);
         character.animationComponent.SetSprite("HeroRun");
+        character.animationComponent.scale = Vector3.one * 4f;
         character.HulkCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
         character._theShakeController = shake;
         character.RoomParent = roomParent.gameObject;
+        Add<Collider>(character.gameObject).size = new Vector3(10f, 20f, 20f);
+        SmashInteractionController interaction = Add<SmashInteractionController>(character.gameObject);
+        interaction.chargeBarPrefab = Add<ChargeBar>(SpritePrefab("ChargeBar").gameObject);
 
         smash.ZombieChaser = Sprite("Pursuer", "Pursuer", null, -100f, 60f, -2f).gameObject;
         smash.behindText = Text("BehindText", "", null, 0f, 90f, -2f);
         smash.scoreCounter = Add<ScoreCounter>(Obj("ScoreCounter", null, 0f, 100f, -2f));
         smash.scoreCounter.scoreText = Text("Score", "", smash.scoreCounter.transform, 0f, 0f);
         smash.ForwardNotifier = Obj("ForwardNotifier", null, 0f, 0f);
-        smash.SpeedParticlesPrefab = Engine.Prefab("SpeedParticles");
+        smash.SpeedParticlesPrefab = SpritePrefab("SpeedParticles").gameObject;
         smash.RushTextPrefab = Add<tk2dTextMesh>(Engine.Prefab("RushText"));
     }
 

@@ -35,7 +35,7 @@ public class SmashRoomController : RoomControllerBase {
 			roomParent.transform.Translate(Vector3.left * (movementSpeed * Time.deltaTime *1.0f) * 1.5f);
 			
 			// Past x -128 the rooms shift one slot and a new room is added at the end; the old one
-			// is destroyed only after it reaches x above 228.
+			// is destroyed only after it reaches x below -228.
 			if(_activeRoom.transform.position.x < -128)
 			{
 				_pendingDestroyRoom = _activeRoom;
@@ -48,7 +48,7 @@ public class SmashRoomController : RoomControllerBase {
 			
 			if(_pendingDestroyRoom != null)
 			{
-				if(_pendingDestroyRoom.transform.position.x > 228)
+				if(_pendingDestroyRoom.transform.position.x < -228)
 				{
 					Destroy(_pendingDestroyRoom.gameObject);
 					_pendingDestroyRoom = null;

@@ -47,6 +47,8 @@ public class SmashRoomGenerator : RoomGeneratorBase
 		
 		Room toReturn = Instantiate(currentRoomPrefab) as Room;
 			
+		foreach(Transform location in toReturn.componentLocations)
+			JustInTimeSpawn(location.position, toReturn);
 		return toReturn;
 	}
 
