@@ -99,7 +99,7 @@ public class ComponentTests : HostScene
         Player.Get().TakeDamage(50);
         string screen = Play("show");
         Assert.Contains("HealthText: \"50/100\"", screen);
-        Assert.Contains("HealthFill [HealthBar] at -25,-50", screen);
+        Assert.Contains("HealthFill [HealthBar] scale 50 at -25,-50", screen);
         Assert.Equal(50f, fill.scale.x);
         Assert.Equal(left, fill.renderer.bounds.min.x);
     }
