@@ -72,6 +72,7 @@ public static partial class Scenes
         broker._gameDirector = smash;
         Chase(smash, broker._theShakeController);
         DungeonHud();
+        RunEnd(broker);
     }
 
     /// <summary>

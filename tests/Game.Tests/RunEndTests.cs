@@ -1,0 +1,132 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class RunEndTests : HostScene
+{
+    public RunEndTests()
+    {
+        FirstScene = "testbed";
+    }
+
+    static T Find<T>() where T : Object
+    {
+        return Object.FindObjectOfType<T>();
+    }
+
+    [Fact]
+    public void DescendShowsTheEndOfTheRunAndOkGoesBackToTheHubSpinningUpToTheNewTopScore()
+    {
+        SerialisationHelper.Get().SetTopScore(5);
+        PlayerPrefs.SetInt("LifetimeTotalPoints", 1000);
+        Play("wait 2");
+        EventPublisher publisher = Find<EventPublisher>();
+        for (int i = 0; i < 10; i++) {
+            publisher.FireMatch(BlockType.Sword, 3);
+        }
+        publisher.FireResourceCollected(new ResourceCollectedEventArgs(70, ResourceType.Gold));
+
+        string screen = Play("tap Descend", "show");
+        int score = Find<ScoreTracker>().CurrentScore;
+        Assert.True(Find<SmashDirector>().levelComplete);
+        Assert.True(Find<LevelStatTracker>().TimeSpent > 0);
+        Assert.Contains(string.Format("FinalScore: \"{0:00000000}\"", score), screen);
+        Assert.Contains("\\n", screen.Split('\n').Single(line => line.Contains("ProTip:")));
+        Assert.Contains("ObjectiveName: \"Learn to Play\" colour 0,1,0", screen);
+        Assert.Contains("ObjectiveName: \"Swordplay\"\n", screen);
+
+        screen = Play("wait 1", "show");
+        Assert.Contains("RankUnlocked: \"Rank Novice\\nUnlocked\"", screen);
+        Assert.NotNull(GameObject.Find("RankUpToken"));
+        Assert.True(SerialisationHelper.IsRankComplete(1));
+        Assert.True(Find<Database>().AllRanks[1].Attained);
+        Assert.Equal(score, SerialisationHelper.Get().GetTopScore());
+        Assert.Equal(1000 + score, LifetimeStats.Get().TotalPoints);
+        Assert.Contains("Gold=70;", SerialisationHelper.GetSavedPlayer());
+
+        screen = Play("wait 4", "show");
+        Assert.Contains("ObjectiveName: \"Swordplay\" colour 0,1,0", screen);
+        Assert.Contains("Gold: \"100\"", screen);
+        Assert.Contains("ObjectiveName: \"Woodcutter\" colour 0.9,0.2,0.2", screen);
+
+        // A second tap in the same frame starts no second transition.
+        GameObject.Find("OK").GetComponent<FingerTappable>().Tap();
+        Assert.Contains("scene NewOverworld", Play("tap OK", "show"));
+        Assert.Single(Engine.Objects, o => o.GetComponent<LevelTransition>());
+        Assert.Contains("TopScore: \"00000005\"", Play("wait 0.2", "show"));
+        Assert.Contains(string.Format("TopScore: \"{0:00000000}\"", score), Play("wait 6", "show"));
+    }
+
+    [Fact]
+    public void TopScoreIsKeptWhenTheRunOnlyTiesIt()
+    {
+        Play("wait 1");
+        Find<SmashDirector>().levelComplete = true;
+        Play("wait 0.1");
+        int score = Find<ScoreTracker>().CurrentScore;
+        SerialisationHelper.Get().SetTopScore(score);
+
+        Play("tap Descend", "wait 1");
+
+        Assert.Null(Find<LevelScoreToken>());
+        Assert.Contains(string.Format("TopScore: \"{0:00000000}\"", score), Play("tap OK", "wait 1", "show"));
+    }
+
+    [Fact]
+    public void IgnoreRemovesThePromptAndReportsTheTileHandled()
+    {
+        Play();
+        var handled = new List<SpecialTileHandledEventArgs>();
+        Find<EventPublisher>().SpecialTileHandled += (sender, e) => handled.Add(e);
+
+        string screen = Play("tap Ignore", "show");
+
+        Assert.Single(handled);
+        Assert.DoesNotContain("Descend", screen);
+        Assert.Null(Find<LevelCompleteNotification>());
+    }
+
+    [Fact]
+    public void ObjectiveCompletesWhenItsCounterReachesTheTarget()
+    {
+        Play();
+        LevelStatTracker tracker = Find<LevelStatTracker>();
+        Objective swordplay = Find<Database>().AllObjectives.Single(o => o.ObjectiveName == "Swordplay");
+
+        tracker.SwordsMatched = 14;
+        Assert.False(swordplay.IsObjectiveComplete(tracker));
+        tracker.SwordsMatched = 15;
+        Assert.True(swordplay.IsObjectiveComplete(tracker));
+    }
+
+    [Fact]
+    public void StatTrackerCountsMatchKindsLengthsStrikesAndGoldBySource()
+    {
+        Play();
+        EventPublisher publisher = Find<EventPublisher>();
+        GameDirector director = Find<GameDirector>();
+        LevelStatTracker tracker = Find<LevelStatTracker>();
+
+        publisher.FireMatch(BlockType.Ring, 3);
+        publisher.FireMatch(BlockType.Item, 4);
+        foreach (int length in new[] { 3, 4, 5, 5 }) {
+            publisher.FireLongMatch(length);
+        }
+        foreach (int strikes in new[] { 3, 4 }) {
+            publisher.FireMultimatch(strikes);
+        }
+        publisher.FireGoldGained(director, new EventArgs<KeyValuePair<RewardSource, int>>(new KeyValuePair<RewardSource, int>(RewardSource.Objective, 100)));
+        publisher.FireGoldGained(director, new EventArgs<KeyValuePair<RewardSource, int>>(new KeyValuePair<RewardSource, int>(RewardSource.Other, 30)));
+
+        Assert.Equal(2, tracker.TotalMatches);
+        Assert.Equal(3, tracker.StavesMatched);
+        Assert.Equal(4, tracker.BackpacksMatched);
+        Assert.Equal(1, tracker.FourInARows);
+        Assert.Equal(2, tracker.FiveInARows);
+        Assert.Equal(1, tracker.TripleStrikes);
+        Assert.Equal(0, tracker.DoubleStrikes);
+        Assert.Equal(100, tracker.ObjectiveGold);
+        Assert.Equal(30, tracker.CorridorGold);
+    }
+}
