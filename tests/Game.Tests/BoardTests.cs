@@ -21,28 +21,6 @@ public class BoardTests : HostScene
         FirstScene = "testbed";
     }
 
-    static T Find<T>() where T : Object
-    {
-        return Object.FindObjectOfType<T>();
-    }
-
-    /// <summary>
-    /// Starts the testbed and lays its tiles out as rows of tile letters, top row first; refills
-    /// come from the given letters first.
-    /// </summary>
-    void Lay(string refills, params string[] rows)
-    {
-        Play();
-        TheGrid grid = Find<TheGrid>();
-        List<InactiveBreakyTile> templates = Find<Database>().AllBreakyTiles;
-        for (int y = 0; y < rows.Length; y++) {
-            for (int x = 0; x < rows[y].Length; x++) {
-                grid.GetGridItemAt(x, rows.Length - 1 - y).breaky.InitialiseForTrack(templates["PMKIBSWX0".IndexOf(rows[y][x])]);
-            }
-        }
-        Find<TileGenerator>().tileList = refills;
-    }
-
     static string Board(params string[] rows)
     {
         return string.Join("\n", rows.Select(row => "  " + row));

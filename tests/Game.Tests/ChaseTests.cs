@@ -22,11 +22,6 @@ public class ChaseTests : HostScene
         UnityEngine.Random.seed = 10;
     }
 
-    static T Find<T>() where T : Object
-    {
-        return Object.FindObjectOfType<T>();
-    }
-
     static SmashDirector Director { get { return Find<SmashDirector>(); } }
 
     /// <summary>
@@ -35,15 +30,7 @@ public class ChaseTests : HostScene
     /// </summary>
     void Lay(params string[] rows)
     {
-        Play();
-        TheGrid grid = Find<TheGrid>();
-        List<InactiveBreakyTile> templates = Find<Database>().AllBreakyTiles;
-        for (int y = 0; y < rows.Length; y++) {
-            for (int x = 0; x < rows[y].Length; x++) {
-                grid.GetGridItemAt(x, rows.Length - 1 - y).breaky.InitialiseForTrack(templates["PMKIBSWX0".IndexOf(rows[y][x])]);
-            }
-        }
-        Find<TileGenerator>().tileList = new string('0', 40);
+        Lay(new string('0', 40), rows);
         Find<SmashRoomGenerator>().desiredSpawnToNoSpawnRatio = 100f;
     }
 

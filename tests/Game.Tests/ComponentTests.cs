@@ -6,11 +6,6 @@ using Xunit;
 
 public class ComponentTests : HostScene
 {
-    static T Find<T>() where T : UnityEngine.Object
-    {
-        return UnityEngine.Object.FindObjectOfType<T>();
-    }
-
     static int Earned(Player hero, ResourceType type)
     {
         return type == ResourceType.Gold ? hero.Gold : hero.Experience;

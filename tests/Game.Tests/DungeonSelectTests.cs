@@ -13,11 +13,6 @@ public class DungeonSelectTests : HostScene
         SerialisationHelper.SetRankComplete(2);
     }
 
-    static T Find<T>() where T : Component
-    {
-        return Engine.Objects.Select(o => o.GetComponent<T>()).FirstOrDefault(c => c != null);
-    }
-
     static string[] ObjectiveNames(string screen)
     {
         return screen.Split('\n').Where(l => l.Contains("ObjectiveName: ")).Select(l => l.Split('"')[1]).ToArray();

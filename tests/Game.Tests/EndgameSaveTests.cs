@@ -37,11 +37,6 @@ public class EndgameSaveTests : GameScene
         return screen.ToString();
     }
 
-    static T Find<T>() where T : Component
-    {
-        return Engine.Objects.Select(o => o.GetComponent<T>()).First(c => c != null);
-    }
-
     [Fact]
     public void EndDoorAtTenMillionOpensOnceAndItsCreditsReturnToTheHub()
     {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -26,6 +27,11 @@ public abstract class GameScene : IDisposable
         Engine.LoadLevelNow("test");
     }
 
+    protected static T Find<T>() where T : UnityEngine.Object
+    {
+        return UnityEngine.Object.FindObjectOfType<T>();
+    }
+
     public void Dispose()
     {
         Engine.Reset();
@@ -41,6 +47,23 @@ public abstract class HostScene : GameScene
     readonly StringWriter screen = new StringWriter();
     HostSession session;
     protected string FirstScene = "NewOverworld";
+
+    /// <summary>
+    /// Starts the first scene and lays its board out as rows of tile letters, top row first;
+    /// refills come from the given letters first.
+    /// </summary>
+    protected void Lay(string refills, params string[] rows)
+    {
+        Play();
+        TheGrid grid = Find<TheGrid>();
+        List<InactiveBreakyTile> templates = Find<Database>().AllBreakyTiles;
+        for (int y = 0; y < rows.Length; y++) {
+            for (int x = 0; x < rows[y].Length; x++) {
+                grid.GetGridItemAt(x, rows.Length - 1 - y).breaky.InitialiseForTrack(templates["PMKIBSWX0".IndexOf(rows[y][x])]);
+            }
+        }
+        Find<TileGenerator>().tileList = refills;
+    }
 
     protected string Play(params string[] commands)
     {

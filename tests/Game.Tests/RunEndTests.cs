@@ -10,11 +10,6 @@ public class RunEndTests : HostScene
         FirstScene = "testbed";
     }
 
-    static T Find<T>() where T : Object
-    {
-        return Object.FindObjectOfType<T>();
-    }
-
     [Fact]
     public void DescendShowsTheEndOfTheRunAndOkGoesBackToTheHubSpinningUpToTheNewTopScore()
     {
