@@ -222,6 +222,7 @@ public class LevelCompleteNotification : MonoBehaviour
             {
                 Debug.Log(objective.ObjectiveName + " is complete!");
                 _theDatabase.SetObjectiveComplete(objective);
+                CollectRewards(objective);
                 if(objective._isRankUnlock)
                 {
                     this._theDatabase.SetRankComplete(objective.AtRank);
@@ -232,6 +233,17 @@ public class LevelCompleteNotification : MonoBehaviour
                 }
             }
         } 
+    }
+
+    /// <summary>
+    /// The objective's rewards, as the panel shows them, go the way of any collected resource.
+    /// </summary>
+    void CollectRewards(Objective objective)
+    {
+        _myPublisher.FireResourceCollected(new ResourceCollectedEventArgs(objective.GoldReward, ResourceType.Gold, RewardSource.Objective));
+        _myPublisher.FireResourceCollected(new ResourceCollectedEventArgs(objective.WoodReward, ResourceType.Wood, RewardSource.Objective));
+        _myPublisher.FireResourceCollected(new ResourceCollectedEventArgs(objective.StoneReward, ResourceType.Stone, RewardSource.Objective));
+        _myPublisher.FireResourceCollected(new ResourceCollectedEventArgs(objective.ExpReward, ResourceType.Experience, RewardSource.Objective));
     }
 
     /// <summary>

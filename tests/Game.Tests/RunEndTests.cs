@@ -15,12 +15,14 @@ public class RunEndTests : HostScene
     {
         SerialisationHelper.Get().SetTopScore(5);
         PlayerPrefs.SetInt("LifetimeTotalPoints", 1000);
-        Play("wait 2");
+        Assert.Contains("PowerupSuccess", Play("wait 20", "show"));
+        RewardTicker ticker = Find<RewardTicker>();
+        int gold = 200 + (ticker.thisTickerType == ResourceType.Gold ? ticker.currentDisplayAmount : 0);
+        int exp = 100 + (ticker.thisTickerType == ResourceType.Experience ? ticker.currentDisplayAmount : 0);
         EventPublisher publisher = Find<EventPublisher>();
         for (int i = 0; i < 10; i++) {
             publisher.FireMatch(BlockType.Sword, 3);
         }
-        publisher.FireResourceCollected(new ResourceCollectedEventArgs(70, ResourceType.Gold));
 
         string screen = Play("tap Descend", "show");
         int score = Find<ScoreTracker>().CurrentScore;
@@ -38,7 +40,10 @@ public class RunEndTests : HostScene
         Assert.True(Find<Database>().AllRanks[1].Attained);
         Assert.Equal(score, SerialisationHelper.Get().GetTopScore());
         Assert.Equal(1000 + score, LifetimeStats.Get().TotalPoints);
-        Assert.Contains("Gold=70;", SerialisationHelper.GetSavedPlayer());
+        // The ticker's award and the two objectives' rewards are in the saved hero and counted.
+        Assert.Contains(string.Format("Gold={0};Stone=40;Wood=40;Exp={1};", gold, exp), SerialisationHelper.GetSavedPlayer());
+        LifetimeStats lifetime = LifetimeStats.Get();
+        Assert.Equal(new[] { gold, 40, 40, exp }, new[] { lifetime.GoldGained.Value, lifetime.WoodGained.Value, lifetime.StoneGained.Value, lifetime.ExpGained.Value });
 
         screen = Play("wait 4", "show");
         Assert.Contains("ObjectiveName: \"Swordplay\" colour 0,1,0", screen);
@@ -66,6 +71,19 @@ public class RunEndTests : HostScene
 
         Assert.Null(Find<LevelScoreToken>());
         Assert.Contains(string.Format("TopScore: \"{0:00000000}\"", score), Play("tap OK", "wait 1", "show"));
+    }
+
+    [Fact]
+    public void ATickerShortOfItsTargetAtTheRunsEndFailsAndNeverPays()
+    {
+        Play("wait 1");
+        string screen = Play("tap Descend", "wait 20", "show");
+
+        Assert.Contains("PowerupFail", screen);
+        Assert.DoesNotContain("PowerupSuccess", screen);
+        Assert.Null(Find<RewardTicker>());
+        Assert.Contains("Gold=0;Stone=0;Wood=0;Exp=0;", SerialisationHelper.GetSavedPlayer());
+        Assert.Equal(0, LifetimeStats.Get().GoldGained.Value + LifetimeStats.Get().ExpGained.Value);
     }
 
     [Fact]
@@ -100,7 +118,6 @@ public class RunEndTests : HostScene
     {
         Play();
         EventPublisher publisher = Find<EventPublisher>();
-        GameDirector director = Find<GameDirector>();
         LevelStatTracker tracker = Find<LevelStatTracker>();
 
         publisher.FireMatch(BlockType.Ring, 3);
@@ -111,8 +128,8 @@ public class RunEndTests : HostScene
         foreach (int strikes in new[] { 3, 4 }) {
             publisher.FireMultimatch(strikes);
         }
-        publisher.FireGoldGained(director, new EventArgs<KeyValuePair<RewardSource, int>>(new KeyValuePair<RewardSource, int>(RewardSource.Objective, 100)));
-        publisher.FireGoldGained(director, new EventArgs<KeyValuePair<RewardSource, int>>(new KeyValuePair<RewardSource, int>(RewardSource.Other, 30)));
+        publisher.FireResourceCollected(new ResourceCollectedEventArgs(100, ResourceType.Gold, RewardSource.Objective));
+        publisher.FireResourceCollected(new ResourceCollectedEventArgs(30, ResourceType.Gold, RewardSource.Unspecified));
 
         Assert.Equal(2, tracker.TotalMatches);
         Assert.Equal(3, tracker.StavesMatched);
