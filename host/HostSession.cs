@@ -18,10 +18,11 @@ public class HostSession
         Engine.SceneLoader = Scenes.Build;
         Engine.LoadLevelNow(firstScene);
         Frame();
+        StartLoadedScene();
     }
 
     /// <summary>
-    /// Runs one command; false after quit.
+    /// Runs one command; false after quit. A command that can't be read prints how it is written.
     /// </summary>
     public bool Run(string line)
     {
@@ -30,18 +31,35 @@ public class HostSession
             return true;
         }
         string rest = line.Trim().Substring(words[0].Length).Trim();
-        switch (words[0]) {
-            case "tap": Tap(rest); break;
-            case "drag": Drag(string.Join(" ", words, 1, words.Length - 3), Number(words[words.Length - 2]), Number(words[words.Length - 1])); break;
-            case "key": Input.SetKeyDown((KeyCode)Enum.Parse(typeof(KeyCode), rest, true)); Frame(); break;
-            case "wheel": Wheel(string.Join(" ", words, 1, words.Length - 2), words[words.Length - 1] == "up"); break;
-            case "click": GUILayout.Click(rest); Frame(); break;
-            case "wait": Wait(Number(rest)); break;
-            case "show": Show(); break;
-            case "quit": Engine.Quit(); return false;
-            default: output.WriteLine("unknown command: " + words[0]); break;
+        try {
+            switch (words[0]) {
+                case "tap": Tap(rest); break;
+                case "drag": Drag(string.Join(" ", words, 1, words.Length - 3), Number(words[words.Length - 2]), Number(words[words.Length - 1])); break;
+                case "key": Input.SetKeyDown((KeyCode)Enum.Parse(typeof(KeyCode), rest, true)); Frame(); break;
+                case "wheel": Wheel(string.Join(" ", words, 1, words.Length - 2), words[words.Length - 1] == "up"); break;
+                case "click": GUILayout.Click(rest); Frame(); break;
+                case "wait": Wait(Number(rest)); break;
+                case "show": Show(); break;
+                case "quit": Engine.Quit(); return false;
+                default: output.WriteLine("unknown command: " + words[0]); break;
+            }
+        } catch (FormatException) {
+            output.WriteLine(Usage(words[0]));
+        } catch (ArgumentException) {
+            output.WriteLine(Usage(words[0]));
         }
+        StartLoadedScene();
         return true;
+    }
+
+    static string Usage(string command)
+    {
+        switch (command) {
+            case "drag": return "write it as: drag NAME DX DY, or drag X,Y DX DY";
+            case "key": return "write it as: key KEY, a key's name such as Escape";
+            case "wheel": return "write it as: wheel NAME up|down";
+            default: return "write it as: wait SECONDS";
+        }
     }
 
     static float Number(string text)
@@ -52,6 +70,16 @@ public class HostSession
     void Frame()
     {
         Engine.Step(FrameTime);
+    }
+
+    /// <summary>
+    /// A scene loaded by the last frame starts before it is shown, as in Unity.
+    /// </summary>
+    void StartLoadedScene()
+    {
+        if (Time.timeSinceLevelLoad == 0f) {
+            Frame();
+        }
     }
 
     public void Wait(float seconds)
