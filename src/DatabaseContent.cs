@@ -31,34 +31,21 @@ public static class DatabaseContent {
     }
 
     private static void FillUpgrades(Database database) {
-        string[] weaponTypes = { "Dagger", "Shortsword", "Longsword", "Greatsword" };
-        string[] weaponMaterials = { "Bronze", "Iron", "Steel", "Silversteel" };
-        string[] weaponSharpnesses = { "Blunt", "Honed", "Keen", "Razor" };
-        string[] armourTypes = { "Padded", "Leather", "Chain", "Plate" };
-        string[] armourMaterials = { "Hide", "Bronze", "Iron", "Steel" };
-        string[] armourHardnesses = { "Soft", "Firm", "Hard", "Tempered" };
-        string[] ringSettings = { "Quartz", "Amber", "Sapphire", "Ruby" };
-        string[] ringMaterials = { "Oak", "Ash", "Yew", "Ebony" };
-        string[] ringDecorations = { "Plain", "Fine", "Superb", "Masterwork" };
-        string[] shieldTypes = { "Buckler", "Round", "Kite", "Tower" };
-        string[] shieldMaterials = { "Wood", "Bronze", "Iron", "Steel" };
-        string[] shieldSizes = { "Small", "Medium", "Large", "Huge" };
-
         for (int i = 0; i < upgradeCosts.Length; i++) {
             int level = i + 1;
             int[] c = upgradeCosts[i];
-            database.WeaponTypeUpgrades.Add(WeaponTypeUpgrade.Create(level, weaponTypes[i], c[0], c[1], c[2], c[3]));
-            database.WeaponMaterialUpgrades.Add(WeaponMaterialUpgrade.Create(level, weaponMaterials[i], c[0], c[1], c[2], c[3]));
-            database.WeaponSharpnessUpgrades.Add(WeaponSharpnessUpgrade.Create(level, weaponSharpnesses[i], c[0], c[1], c[2], c[3]));
-            database.ArmourTypeUpgrades.Add(ArmourTypeUpgrade.Create(level, armourTypes[i], c[0], c[1], c[2], c[3]));
-            database.ArmourMaterialUpgrades.Add(ArmourMaterialUpgrade.Create(level, armourMaterials[i], c[0], c[1], c[2], c[3]));
-            database.ArmourHardnessUpgrades.Add(ArmourHardnessUpgrade.Create(level, armourHardnesses[i], c[0], c[1], c[2], c[3]));
-            database.RingSettingUpgrades.Add(RingSettingUpgrade.Create(level, ringSettings[i], c[0], c[1], c[2], c[3]));
-            database.RingMaterialUpgrades.Add(RingMaterialUpgrade.Create(level, ringMaterials[i], c[0], c[1], c[2], c[3]));
-            database.RingDecorationUpgrades.Add(RingDecorationUpgrade.Create(level, ringDecorations[i], c[0], c[1], c[2], c[3]));
-            database.ShieldTypeUpgrades.Add(ShieldTypeUpgrade.Create(level, shieldTypes[i], c[0], c[1], c[2], c[3]));
-            database.ShieldMaterialUpgrades.Add(ShieldMaterialUpgrade.Create(level, shieldMaterials[i], c[0], c[1], c[2], c[3]));
-            database.ShieldSizeUpgrades.Add(ShieldSizeUpgrade.Create(level, shieldSizes[i], c[0], c[1], c[2], c[3]));
+            database.WeaponTypeUpgrades.Add(WeaponTypeUpgrade.Create(level, c[0], c[1], c[2], c[3]));
+            database.WeaponMaterialUpgrades.Add(WeaponMaterialUpgrade.Create(level, c[0], c[1], c[2], c[3]));
+            database.WeaponSharpnessUpgrades.Add(WeaponSharpnessUpgrade.Create(level, c[0], c[1], c[2], c[3]));
+            database.ArmourTypeUpgrades.Add(ArmourTypeUpgrade.Create(level, c[0], c[1], c[2], c[3]));
+            database.ArmourMaterialUpgrades.Add(ArmourMaterialUpgrade.Create(level, c[0], c[1], c[2], c[3]));
+            database.ArmourHardnessUpgrades.Add(ArmourHardnessUpgrade.Create(level, c[0], c[1], c[2], c[3]));
+            database.RingSettingUpgrades.Add(RingSettingUpgrade.Create(level, c[0], c[1], c[2], c[3]));
+            database.RingMaterialUpgrades.Add(RingMaterialUpgrade.Create(level, c[0], c[1], c[2], c[3]));
+            database.RingDecorationUpgrades.Add(RingDecorationUpgrade.Create(level, c[0], c[1], c[2], c[3]));
+            database.ShieldTypeUpgrades.Add(ShieldTypeUpgrade.Create(level, c[0], c[1], c[2], c[3]));
+            database.ShieldMaterialUpgrades.Add(ShieldMaterialUpgrade.Create(level, c[0], c[1], c[2], c[3]));
+            database.ShieldSizeUpgrades.Add(ShieldSizeUpgrade.Create(level, c[0], c[1], c[2], c[3]));
         }
     }
 

@@ -12,13 +12,6 @@ public static class ExtensionMethods {
         return (T)Object.FindObjectOfType(typeof(T));
     }
 
-    /// <summary>
-    /// Same lookup as FindObjectOfType.
-    /// </summary>
-    public static T FindZObjectOfType<T>(this Component self) where T : Object {
-        return (T)Object.FindObjectOfType(typeof(T));
-    }
-
     public static void SetX(this Transform t, float x) {
         t.position = new Vector3(x, t.position.y, t.position.z);
     }

@@ -3,7 +3,6 @@
 /// they act on.
 /// </summary>
 public enum PotionEffect {
-    None,
     ArmourUpgradeCost,
     BuildingCost,
     BuildingUpgradeCost,

@@ -15,8 +15,6 @@ public class ScoreCounter : MonoBehaviour {
 
     public void UpdateScore(int score) {
         scoreText.SetText(score + "m");
-        if (_scoreTracker != null) {
-            _scoreTracker.runningScore = score;
-        }
+        _scoreTracker.runningScore = score;
     }
 }

@@ -95,16 +95,8 @@ public class SerialisationHelper {
         return PlayerPrefs.GetInt(sMusicVolume, 80);
     }
 
-    public static void SetMusicVolume(int volume) {
-        PlayerPrefs.SetInt(sMusicVolume, volume);
-    }
-
     public static int GetSoundVolume() {
         return PlayerPrefs.GetInt(sSoundVolume, 100);
-    }
-
-    public static void SetSoundVolume(int volume) {
-        PlayerPrefs.SetInt(sSoundVolume, volume);
     }
 
     public static bool GetCreditsWatched() {

@@ -10,16 +10,8 @@ public class SkillManager : MonoBehaviour {
     public void HandleMatch(Match match, MatchSource source) {
         int count = match.matchedTiles.Count;
 
-        // The puzzle board has no interaction controller and no director.
-        var interactionController = ObjectBroker.Get().InteractionController;
-        if (interactionController != null) {
-            interactionController.NotifyMatch(match.GetMatchType(), count, source);
-        }
-
-        var director = ObjectBroker.Get().GameDirector;
-        if (director != null) {
-            director.BoostTime(count, true);
-        }
+        ObjectBroker.Get().InteractionController.NotifyMatch(match.GetMatchType(), count, source);
+        ObjectBroker.Get().GameDirector.BoostTime(count, true);
 
         if (count >= 4) {
             ObjectBroker.Get().EventPublisher.FireLongMatch(count);

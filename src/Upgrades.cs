@@ -7,16 +7,11 @@ using System;
 /// </summary>
 [Serializable]
 public class Upgrade {
-    public string _upgradeName;
     public int _upgradeLevel;
     public int _goldCost;
     public int _nuggetCost;
     public int _shardCost;
     public int _crystalCost;
-
-    public string UpgradeName {
-        get { return _upgradeName; }
-    }
 
     public int UpgradeLevel {
         get { return _upgradeLevel; }
@@ -38,10 +33,9 @@ public class Upgrade {
         get { return _crystalCost; }
     }
 
-    protected static T Create<T>(int upgradeLevel, string upgradeName, int goldCost, int nuggetCost, int shardCost, int crystalCost) where T : Upgrade, new() {
+    protected static T Create<T>(int upgradeLevel, int goldCost, int nuggetCost, int shardCost, int crystalCost) where T : Upgrade, new() {
         T upgrade = new T();
         upgrade._upgradeLevel = upgradeLevel;
-        upgrade._upgradeName = upgradeName;
         upgrade._goldCost = goldCost;
         upgrade._nuggetCost = nuggetCost;
         upgrade._shardCost = shardCost;
@@ -52,43 +46,43 @@ public class Upgrade {
 
 [Serializable]
 public class WeaponTypeUpgrade : Upgrade {
-    public static WeaponTypeUpgrade Create(int upgradeLevel, string upgradeName, int goldCost, int nuggetCost, int shardCost, int crystalCost) {
-        return Create<WeaponTypeUpgrade>(upgradeLevel, upgradeName, goldCost, nuggetCost, shardCost, crystalCost);
+    public static WeaponTypeUpgrade Create(int upgradeLevel, int goldCost, int nuggetCost, int shardCost, int crystalCost) {
+        return Create<WeaponTypeUpgrade>(upgradeLevel, goldCost, nuggetCost, shardCost, crystalCost);
     }
 }
 
 [Serializable]
 public class WeaponMaterialUpgrade : Upgrade {
-    public static WeaponMaterialUpgrade Create(int upgradeLevel, string upgradeName, int goldCost, int nuggetCost, int shardCost, int crystalCost) {
-        return Create<WeaponMaterialUpgrade>(upgradeLevel, upgradeName, goldCost, nuggetCost, shardCost, crystalCost);
+    public static WeaponMaterialUpgrade Create(int upgradeLevel, int goldCost, int nuggetCost, int shardCost, int crystalCost) {
+        return Create<WeaponMaterialUpgrade>(upgradeLevel, goldCost, nuggetCost, shardCost, crystalCost);
     }
 }
 
 [Serializable]
 public class WeaponSharpnessUpgrade : Upgrade {
-    public static WeaponSharpnessUpgrade Create(int upgradeLevel, string upgradeName, int goldCost, int nuggetCost, int shardCost, int crystalCost) {
-        return Create<WeaponSharpnessUpgrade>(upgradeLevel, upgradeName, goldCost, nuggetCost, shardCost, crystalCost);
+    public static WeaponSharpnessUpgrade Create(int upgradeLevel, int goldCost, int nuggetCost, int shardCost, int crystalCost) {
+        return Create<WeaponSharpnessUpgrade>(upgradeLevel, goldCost, nuggetCost, shardCost, crystalCost);
     }
 }
 
 [Serializable]
 public class ArmourTypeUpgrade : Upgrade {
-    public static ArmourTypeUpgrade Create(int upgradeLevel, string upgradeName, int goldCost, int nuggetCost, int shardCost, int crystalCost) {
-        return Create<ArmourTypeUpgrade>(upgradeLevel, upgradeName, goldCost, nuggetCost, shardCost, crystalCost);
+    public static ArmourTypeUpgrade Create(int upgradeLevel, int goldCost, int nuggetCost, int shardCost, int crystalCost) {
+        return Create<ArmourTypeUpgrade>(upgradeLevel, goldCost, nuggetCost, shardCost, crystalCost);
     }
 }
 
 [Serializable]
 public class ArmourMaterialUpgrade : Upgrade {
-    public static ArmourMaterialUpgrade Create(int upgradeLevel, string upgradeName, int goldCost, int nuggetCost, int shardCost, int crystalCost) {
-        return Create<ArmourMaterialUpgrade>(upgradeLevel, upgradeName, goldCost, nuggetCost, shardCost, crystalCost);
+    public static ArmourMaterialUpgrade Create(int upgradeLevel, int goldCost, int nuggetCost, int shardCost, int crystalCost) {
+        return Create<ArmourMaterialUpgrade>(upgradeLevel, goldCost, nuggetCost, shardCost, crystalCost);
     }
 }
 
 [Serializable]
 public class ArmourHardnessUpgrade : Upgrade {
-    public static ArmourHardnessUpgrade Create(int upgradeLevel, string upgradeName, int goldCost, int nuggetCost, int shardCost, int crystalCost) {
-        return Create<ArmourHardnessUpgrade>(upgradeLevel, upgradeName, goldCost, nuggetCost, shardCost, crystalCost);
+    public static ArmourHardnessUpgrade Create(int upgradeLevel, int goldCost, int nuggetCost, int shardCost, int crystalCost) {
+        return Create<ArmourHardnessUpgrade>(upgradeLevel, goldCost, nuggetCost, shardCost, crystalCost);
     }
 }
 
@@ -97,15 +91,15 @@ public class ArmourHardnessUpgrade : Upgrade {
 /// </summary>
 [Serializable]
 public class RingSettingUpgrade : Upgrade {
-    public static RingSettingUpgrade Create(int upgradeLevel, string upgradeName, int goldCost, int nuggetCost, int shardCost, int crystalCost) {
-        return Create<RingSettingUpgrade>(upgradeLevel, upgradeName, goldCost, nuggetCost, shardCost, crystalCost);
+    public static RingSettingUpgrade Create(int upgradeLevel, int goldCost, int nuggetCost, int shardCost, int crystalCost) {
+        return Create<RingSettingUpgrade>(upgradeLevel, goldCost, nuggetCost, shardCost, crystalCost);
     }
 }
 
 [Serializable]
 public class RingMaterialUpgrade : Upgrade {
-    public static RingMaterialUpgrade Create(int upgradeLevel, string upgradeName, int goldCost, int nuggetCost, int shardCost, int crystalCost) {
-        return Create<RingMaterialUpgrade>(upgradeLevel, upgradeName, goldCost, nuggetCost, shardCost, crystalCost);
+    public static RingMaterialUpgrade Create(int upgradeLevel, int goldCost, int nuggetCost, int shardCost, int crystalCost) {
+        return Create<RingMaterialUpgrade>(upgradeLevel, goldCost, nuggetCost, shardCost, crystalCost);
     }
 }
 
@@ -114,28 +108,28 @@ public class RingMaterialUpgrade : Upgrade {
 /// </summary>
 [Serializable]
 public class RingDecorationUpgrade : Upgrade {
-    public static RingDecorationUpgrade Create(int upgradeLevel, string upgradeName, int goldCost, int nuggetCost, int shardCost, int crystalCost) {
-        return Create<RingDecorationUpgrade>(upgradeLevel, upgradeName, goldCost, nuggetCost, shardCost, crystalCost);
+    public static RingDecorationUpgrade Create(int upgradeLevel, int goldCost, int nuggetCost, int shardCost, int crystalCost) {
+        return Create<RingDecorationUpgrade>(upgradeLevel, goldCost, nuggetCost, shardCost, crystalCost);
     }
 }
 
 [Serializable]
 public class ShieldTypeUpgrade : Upgrade {
-    public static ShieldTypeUpgrade Create(int upgradeLevel, string upgradeName, int goldCost, int nuggetCost, int shardCost, int crystalCost) {
-        return Create<ShieldTypeUpgrade>(upgradeLevel, upgradeName, goldCost, nuggetCost, shardCost, crystalCost);
+    public static ShieldTypeUpgrade Create(int upgradeLevel, int goldCost, int nuggetCost, int shardCost, int crystalCost) {
+        return Create<ShieldTypeUpgrade>(upgradeLevel, goldCost, nuggetCost, shardCost, crystalCost);
     }
 }
 
 [Serializable]
 public class ShieldMaterialUpgrade : Upgrade {
-    public static ShieldMaterialUpgrade Create(int upgradeLevel, string upgradeName, int goldCost, int nuggetCost, int shardCost, int crystalCost) {
-        return Create<ShieldMaterialUpgrade>(upgradeLevel, upgradeName, goldCost, nuggetCost, shardCost, crystalCost);
+    public static ShieldMaterialUpgrade Create(int upgradeLevel, int goldCost, int nuggetCost, int shardCost, int crystalCost) {
+        return Create<ShieldMaterialUpgrade>(upgradeLevel, goldCost, nuggetCost, shardCost, crystalCost);
     }
 }
 
 [Serializable]
 public class ShieldSizeUpgrade : Upgrade {
-    public static ShieldSizeUpgrade Create(int upgradeLevel, string upgradeName, int goldCost, int nuggetCost, int shardCost, int crystalCost) {
-        return Create<ShieldSizeUpgrade>(upgradeLevel, upgradeName, goldCost, nuggetCost, shardCost, crystalCost);
+    public static ShieldSizeUpgrade Create(int upgradeLevel, int goldCost, int nuggetCost, int shardCost, int crystalCost) {
+        return Create<ShieldSizeUpgrade>(upgradeLevel, goldCost, nuggetCost, shardCost, crystalCost);
     }
 }

@@ -77,17 +77,10 @@ public class tk2dTextMesh : MonoBehaviour {
         get { return _text; }
         set {
             _text = value;
-            committed = false;
         }
     }
 
-    /// <summary>
-    /// False from a text change until Commit; there is no mesh to rebuild.
-    /// </summary>
-    public bool committed { get; private set; }
-
     public void Commit() {
-        committed = true;
     }
 }
 

@@ -11,7 +11,6 @@
 
 static char **achievements = NULL;
 static int achievementCount = 0;
-static const char *lastError = "";
 
 static void Forget(void) {
     int i;
@@ -25,16 +24,10 @@ static bool Add(const char *name) {
     char **grown;
     char *copy;
     grown = realloc(achievements, (achievementCount + 1) * sizeof(char *));
-    if (grown == NULL) {
-        lastError = "SetAchievement: out of memory";
-        return false;
-    }
+    if (grown == NULL) return false;
     achievements = grown;
     copy = strdup(name);
-    if (copy == NULL) {
-        lastError = "SetAchievement: out of memory";
-        return false;
-    }
+    if (copy == NULL) return false;
     achievements[achievementCount++] = copy;
     return true;
 }
@@ -52,7 +45,6 @@ bool InitSteam(void) {
     const char *path = getenv("STEAM_ACHIEVEMENTS");
     char line[256];
     FILE *file;
-    lastError = "";
     if (path != NULL && (file = fopen(path, "r")) != NULL) {
         Forget();
         while (fgets(line, sizeof line, file) != NULL) {
@@ -91,10 +83,6 @@ bool ResetAchievements(void) {
 
 bool Tick(void) {
     return true;
-}
-
-const char *GetLastError(void) {
-    return lastError;
 }
 
 void ShutdownSteam(void) {

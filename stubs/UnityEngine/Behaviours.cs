@@ -39,10 +39,6 @@ namespace UnityEngine {
         public void StopCoroutine(string methodName) {
             Engine.StopCoroutines(this, methodName);
         }
-
-        public void StopAllCoroutines() {
-            Engine.StopCoroutines(this, null);
-        }
     }
 
     public class ScriptableObject : Object {

@@ -14,13 +14,6 @@ namespace UnityEngine {
         public Vector3 min { get { return center - extents; } }
         public Vector3 max { get { return center + extents; } }
 
-        public bool Contains(Vector3 point) {
-            Vector3 lo = min, hi = max;
-            return point.x >= lo.x && point.x <= hi.x
-                && point.y >= lo.y && point.y <= hi.y
-                && point.z >= lo.z && point.z <= hi.z;
-        }
-
         public bool Intersects(Bounds other) {
             Vector3 lo = min, hi = max, olo = other.min, ohi = other.max;
             return lo.x <= ohi.x && hi.x >= olo.x

@@ -33,8 +33,6 @@ namespace UnityEngine {
         public Transform transform { get { return ownTransform; } }
         public GameObject gameObject { get { return this; } }
 
-        public bool activeSelf { get { return activeSelfValue; } }
-
         public bool activeInHierarchy {
             get {
                 Transform parent = ownTransform.parent;

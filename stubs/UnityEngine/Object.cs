@@ -59,11 +59,6 @@ namespace UnityEngine {
             Engine.QueueDestroy(obj, Time.time + delay);
         }
 
-        public static void DestroyImmediate(Object obj) {
-            if (!obj) return;
-            Engine.DestroyNow(obj);
-        }
-
         /// <summary>The object's root survives Application.LoadLevel.</summary>
         public static void DontDestroyOnLoad(Object target) {
             GameObject go = target as GameObject;

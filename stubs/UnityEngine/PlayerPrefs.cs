@@ -83,24 +83,12 @@ namespace UnityEngine {
         }
 
         public static void SetInt(string key, int value) { Set(key, value.ToString(CultureInfo.InvariantCulture)); }
-        public static void SetFloat(string key, float value) { Set(key, value.ToString("R", CultureInfo.InvariantCulture)); }
         public static void SetString(string key, string value) { Set(key, value); }
-
-        public static int GetInt(string key) { return GetInt(key, 0); }
 
         public static int GetInt(string key, int defaultValue) {
             string s;
             int v;
             if (Entries.TryGetValue(key, out s) && int.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out v)) return v;
-            return defaultValue;
-        }
-
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-
-        public static float GetFloat(string key, float defaultValue) {
-            string s;
-            float v;
-            if (Entries.TryGetValue(key, out s) && float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out v)) return v;
             return defaultValue;
         }
 
@@ -112,18 +100,5 @@ namespace UnityEngine {
         }
 
         public static bool HasKey(string key) { return Entries.ContainsKey(key); }
-
-        public static void DeleteKey(string key) {
-            if (Entries.Remove(key)) Write();
-        }
-
-        public static void DeleteAll() {
-            Entries.Clear();
-            Write();
-        }
-
-        /// <summary>Every change is already on disk.</summary>
-        public static void Save() {
-        }
     }
 }

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Renderer and Material: nothing is drawn; the renderer has world bounds
-// from a local size and the material records the values set on it.
-using System.Collections.Generic;
+// from a local size; the material accepts the values set on it and keeps none.
 
 namespace UnityEngine {
     public class Renderer : Component {
@@ -19,15 +18,7 @@ namespace UnityEngine {
     }
 
     public class Material : Object {
-        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-
         public void SetFloat(string propertyName, float value) {
-            floats[propertyName] = value;
-        }
-
-        public float GetFloat(string propertyName) {
-            float value;
-            return floats.TryGetValue(propertyName, out value) ? value : 0f;
         }
     }
 }

@@ -34,12 +34,6 @@ namespace UnityEngine {
 
         public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 
-        public int childCount { get { return children.Count; } }
-
-        public Transform GetChild(int index) {
-            return children[index];
-        }
-
         public IEnumerator GetEnumerator() {
             return new List<Transform>(children).GetEnumerator();
         }

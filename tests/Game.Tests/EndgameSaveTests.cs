@@ -97,7 +97,7 @@ public class EndgameSaveTests : GameScene
         hero.Gold = 300;
         hero.CurrentWood = 150;
         hero.Save();
-        SerialisationHelper.SetMusicVolume(30);
+        PlayerPrefs.SetInt("MusicVolume", 30);
 
         Start("NewOverworld", "tap Blacksmith", "wait 3", "tap Restore", "wait 4");
         string hub = Start("NewOverworld", "show");

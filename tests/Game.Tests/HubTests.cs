@@ -19,7 +19,7 @@ public class HubTests : HostScene
     {
         SerialisationHelper.Get().SetTopScore(1234);
         SerialisationHelper.SetBuildingLevel("Jeweler", 2);
-        SerialisationHelper.SetMusicVolume(30);
+        PlayerPrefs.SetInt("MusicVolume", 30);
         SerialisationHelper.SetObjectiveComplete("Learn to Play");
 
         string screen = Play("show");

@@ -97,7 +97,7 @@ public class TrainerAlchemistTests : HostScene
         var rows = new List<ScrollingListItem>();
         foreach (string name in new[] { "Dear", "Trained", "Cheap", "TrainedCheap" }) {
             PerkHeader row = new GameObject(name).AddComponent<PerkHeader>();
-            row.UnderlyingPerk = Perk.Create(name, "", 0, name.Contains("Cheap") ? 100 : 300, 1, PotionEffect.None, 0);
+            row.UnderlyingPerk = Perk.Create(name, "", 0, name.Contains("Cheap") ? 100 : 300, 1, PotionEffect.BuildingCost, 0);
             row.UnderlyingPerk.Aquired = name.StartsWith("Trained");
             rows.Add(row);
         }
