@@ -86,7 +86,7 @@ public static class DatabaseContent {
             if (i > 0) {
                 rareMobs.Add(bosses[(i - 1) % bosses.Count]);
             }
-            database.AllRanks.Add(Rank.Create(i + 1, rankNames[i], "Rank" + (i + 1), 1f + 0.5f * i, 1f + 0.1f * i, rankMobs, rareMobs));
+            database.AllRanks.Add(Rank.Create(i + 1, rankNames[i], "Rank" + (i + 1), 1f + 0.5f * i, (10 + i) / 10f, rankMobs, rareMobs));
         }
     }
 
