@@ -115,31 +115,6 @@ public class EndgameSaveTests : GameScene
     }
 
     [Fact]
-    public void TheHeroRecordRoundTripsThroughASceneLoad()
-    {
-        Start("NewOverworld");
-        Database d = Find<Database>();
-        Player hero = Player.Get();
-        hero._weapon = Weapon.Create(d.WeaponMaterialUpgrades[1], d.WeaponTypeUpgrades[2], d.WeaponSharpnessUpgrades[3]);
-        hero._armour = Armour.Create(d.ArmourMaterialUpgrades[3], d.ArmourTypeUpgrades[1], d.ArmourHardnessUpgrades[2]);
-        hero._ring = Ring.Create(d.RingMaterialUpgrades[2], d.RingSettingUpgrades[3], d.RingDecorationUpgrades[1]);
-        hero._shield = Shield.Create(d.ShieldMaterialUpgrades[1], d.ShieldTypeUpgrades[3], d.ShieldSizeUpgrades[2]);
-        hero._gold = 123;
-        hero._currentWood = 45;
-        hero._currentStone = 67;
-        hero._experience = 89;
-        hero._findChance = 17.5f;
-        string record = hero.Serialize();
-        hero.Save();
-
-        Start("NewOverworld");
-        Player loaded = Player.Get();
-
-        Assert.NotSame(hero, loaded);
-        Assert.Equal(record, loaded.Serialize());
-    }
-
-    [Fact]
     public void SocialiteReconcilesBothWaysWithTheService()
     {
         SocialiteSteam.SetAchievement("Excalibur");

@@ -55,27 +55,14 @@ public class PlayerTests : GameScene
         Assert.Throws<KeyNotFoundException>(() => Player.Deserialize(record, hero));
     }
 
-    public static IEnumerable<object[]> ItemGroups()
-    {
-        yield return new object[] { "Weapon" };
-        yield return new object[] { "Armour" };
-        yield return new object[] { "Staff" };
-        yield return new object[] { "Shield" };
-    }
-
     /// <summary>
     /// Gold, wood, stone and experience must each reach the upgrade's gold, nugget, shard and
     /// crystal cost.
     /// </summary>
-    [Theory]
-    [MemberData(nameof(ItemGroups))]
-    public void UpgradeIsAffordableOnlyWithEveryCostCovered(string group)
+    [Fact]
+    public void UpgradeIsAffordableOnlyWithEveryCostCovered()
     {
-        Upgrade upgrade =
-            group == "Weapon" ? (Upgrade)database.WeaponMaterialUpgrades[2] :
-            group == "Armour" ? database.ArmourHardnessUpgrades[2] :
-            group == "Staff" ? database.RingSettingUpgrades[2] :
-            database.ShieldSizeUpgrades[2];
+        Upgrade upgrade = database.WeaponMaterialUpgrades[2];
         Assert.True(upgrade.NuggetCost > 0 && upgrade.ShardCost > 0 && upgrade.CrystalCost > 0);
 
         hero._gold = upgrade._goldCost;

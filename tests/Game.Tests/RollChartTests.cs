@@ -21,12 +21,12 @@ public class RollChartTests : GameScene
         var rare = InactiveInventoryItem.CreateInstance<InactiveInventoryItem>();
         var chart = new Dictionary<int, InactiveInventoryItem> { { 2, common }, { 3, rare } };
         // Random.Range(1, 3) gives 1 or 2: a 1 falls in [1, 2), a 2 in [2, 3).
-        var seen = new HashSet<BaseLootItem>();
-        for (int seed = 0; seed < 40; seed++) {
+        for (int seed = 0; seed < 4; seed++) {
             UnityEngine.Random.seed = seed;
-            seen.Add(Helpers.RollValueByChart(chart));
+            int roll = UnityEngine.Random.Range(1, 3);
+            UnityEngine.Random.seed = seed;
+            Assert.Same(roll == 1 ? common : rare, Helpers.RollValueByChart(chart));
         }
-        Assert.Equal(new HashSet<BaseLootItem> { common, rare }, seen);
 
         Assert.Throws<InvalidOperationException>(() => Helpers.RollValueByChart(new Dictionary<int, InactiveInventoryItem>()));
     }
