@@ -22,7 +22,8 @@ public class HostSession
     }
 
     /// <summary>
-    /// Runs one command; false after quit. A command that can't be read prints how it is written.
+    /// Runs one command; false after quit. A command whose words can't be read prints how it is
+    /// written, and nothing runs.
     /// </summary>
     public bool Run(string line)
     {
@@ -31,25 +32,43 @@ public class HostSession
             return true;
         }
         string rest = line.Trim().Substring(words[0].Length).Trim();
+        object[] args;
         try {
-            switch (words[0]) {
-                case "tap": Tap(rest); break;
-                case "drag": Drag(string.Join(" ", words, 1, words.Length - 3), Number(words[words.Length - 2]), Number(words[words.Length - 1])); break;
-                case "key": Input.SetKeyDown((KeyCode)Enum.Parse(typeof(KeyCode), rest, true)); Frame(); break;
-                case "wheel": Wheel(string.Join(" ", words, 1, words.Length - 2), words[words.Length - 1] == "up"); break;
-                case "click": GUILayout.Click(rest); Frame(); break;
-                case "wait": Wait(Number(rest)); break;
-                case "show": Show(); break;
-                case "quit": Engine.Quit(); return false;
-                default: output.WriteLine("unknown command: " + words[0]); break;
-            }
+            args = Arguments(words, rest);
         } catch (FormatException) {
             output.WriteLine(Usage(words[0]));
+            return true;
         } catch (ArgumentException) {
             output.WriteLine(Usage(words[0]));
+            return true;
+        }
+        switch (words[0]) {
+            case "tap": Tap(rest); break;
+            case "drag": Drag((string)args[0], (float)args[1], (float)args[2]); break;
+            case "key": Input.SetKeyDown((KeyCode)args[0]); Frame(); break;
+            case "wheel": Wheel((string)args[0], (bool)args[1]); break;
+            case "click": GUILayout.Click(rest); Frame(); break;
+            case "wait": Wait((float)args[0]); break;
+            case "show": Show(); break;
+            case "quit": Engine.Quit(); return false;
+            default: output.WriteLine("unknown command: " + words[0]); break;
         }
         StartLoadedScene();
         return true;
+    }
+
+    /// <summary>
+    /// What the command takes, read from its words; throws where they can't be read.
+    /// </summary>
+    static object[] Arguments(string[] words, string rest)
+    {
+        switch (words[0]) {
+            case "drag": return new object[] { string.Join(" ", words, 1, words.Length - 3), Number(words[words.Length - 2]), Number(words[words.Length - 1]) };
+            case "key": return new object[] { Enum.Parse(typeof(KeyCode), rest, true) };
+            case "wheel": return new object[] { string.Join(" ", words, 1, words.Length - 2), words[words.Length - 1] == "up" };
+            case "wait": return new object[] { Number(rest) };
+            default: return null;
+        }
     }
 
     static string Usage(string command)
@@ -138,8 +157,10 @@ public class HostSession
     void Drag(string name, float dx, float dy)
     {
         string[] point = name.Split(',');
-        Vector2? at = point.Length == 2
-            ? (Vector2)Camera.main.WorldToScreenPoint(new Vector3(Number(point[0]), Number(point[1]), 0f))
+        float x, y;
+        Vector2? at = point.Length == 2 && float.TryParse(point[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+            && float.TryParse(point[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y)
+            ? (Vector2)Camera.main.WorldToScreenPoint(new Vector3(x, y, 0f))
             : ScreenPointOf(name);
         if (at == null) {
             return;
