@@ -35,10 +35,7 @@ public class HostSession
         object[] args;
         try {
             args = Arguments(words, rest);
-        } catch (FormatException) {
-            output.WriteLine(Usage(words[0]));
-            return true;
-        } catch (ArgumentException) {
+        } catch (Exception e) when (e is FormatException || e is ArgumentException) {
             output.WriteLine(Usage(words[0]));
             return true;
         }
