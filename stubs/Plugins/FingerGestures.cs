@@ -1,5 +1,7 @@
 // Stand-in for the FingerGestures input plug-in: the static gesture events the game subscribes to,
-// raised by the host from its own input through the Raise methods.
+// raised by the host from its own input through the Raise methods; an exception a handler throws is
+// logged, as Unity logs one from the plug-in's Update, and the host goes on.
+using System;
 using UnityEngine;
 
 public abstract class FingerGestures : MonoBehaviour {
@@ -21,39 +23,47 @@ public abstract class FingerGestures : MonoBehaviour {
     public static event FingerDragEndEventHandler OnFingerDragEnd;
     public static event TapEventHandler OnTap;
 
+    static void Deliver(Action raise) {
+        try {
+            raise();
+        } catch (Exception e) {
+            Engine.LogException(e);
+        }
+    }
+
     public static void RaiseFingerDown(int fingerIndex, Vector2 fingerPos) {
-        if (OnFingerDown != null) OnFingerDown(fingerIndex, fingerPos);
+        Deliver(delegate { if (OnFingerDown != null) OnFingerDown(fingerIndex, fingerPos); });
     }
 
     public static void RaiseFingerUp(int fingerIndex, Vector2 fingerPos, float timeHeldDown) {
-        if (OnFingerUp != null) OnFingerUp(fingerIndex, fingerPos, timeHeldDown);
+        Deliver(delegate { if (OnFingerUp != null) OnFingerUp(fingerIndex, fingerPos, timeHeldDown); });
     }
 
     public static void RaiseFingerMoveBegin(int fingerIndex, Vector2 fingerPos) {
-        if (OnFingerMoveBegin != null) OnFingerMoveBegin(fingerIndex, fingerPos);
+        Deliver(delegate { if (OnFingerMoveBegin != null) OnFingerMoveBegin(fingerIndex, fingerPos); });
     }
 
     public static void RaiseFingerMove(int fingerIndex, Vector2 fingerPos) {
-        if (OnFingerMove != null) OnFingerMove(fingerIndex, fingerPos);
+        Deliver(delegate { if (OnFingerMove != null) OnFingerMove(fingerIndex, fingerPos); });
     }
 
     public static void RaiseFingerMoveEnd(int fingerIndex, Vector2 fingerPos) {
-        if (OnFingerMoveEnd != null) OnFingerMoveEnd(fingerIndex, fingerPos);
+        Deliver(delegate { if (OnFingerMoveEnd != null) OnFingerMoveEnd(fingerIndex, fingerPos); });
     }
 
     public static void RaiseFingerDragBegin(int fingerIndex, Vector2 fingerPos, Vector2 startPos) {
-        if (OnFingerDragBegin != null) OnFingerDragBegin(fingerIndex, fingerPos, startPos);
+        Deliver(delegate { if (OnFingerDragBegin != null) OnFingerDragBegin(fingerIndex, fingerPos, startPos); });
     }
 
     public static void RaiseFingerDragMove(int fingerIndex, Vector2 fingerPos, Vector2 delta) {
-        if (OnFingerDragMove != null) OnFingerDragMove(fingerIndex, fingerPos, delta);
+        Deliver(delegate { if (OnFingerDragMove != null) OnFingerDragMove(fingerIndex, fingerPos, delta); });
     }
 
     public static void RaiseFingerDragEnd(int fingerIndex, Vector2 fingerPos) {
-        if (OnFingerDragEnd != null) OnFingerDragEnd(fingerIndex, fingerPos);
+        Deliver(delegate { if (OnFingerDragEnd != null) OnFingerDragEnd(fingerIndex, fingerPos); });
     }
 
     public static void RaiseTap(Vector2 fingerPos) {
-        if (OnTap != null) OnTap(fingerPos);
+        Deliver(delegate { if (OnTap != null) OnTap(fingerPos); });
     }
 }

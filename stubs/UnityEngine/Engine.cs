@@ -212,7 +212,7 @@ namespace UnityEngine {
             if (routine != null && owner != null) StartCoroutine(owner, routine, null);
         }
 
-        internal static void LogException(Exception e) {
+        public static void LogException(Exception e) {
             string trace = (e.StackTrace ?? "").Split('\n')[0].Trim();
             Debug.LogError(e.GetType().Name + ": " + e.Message + "\n" + trace);
         }
