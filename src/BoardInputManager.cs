@@ -22,6 +22,12 @@ public class BoardInputManager : MonoBehaviour {
     /// </summary>
     private Vector3 grabOffset;
 
+    /// <summary>
+    /// The cell of the tile the drag grabbed; the slid line goes back into its row or column.
+    /// </summary>
+    private int grabbedX;
+    private int grabbedY;
+
     void Start() {
         _theEventPublisher.DisableInput += _theEventPublisher_DisableInput;
         _theEventPublisher.EnableInput += _theEventPublisher_EnableInput;
@@ -61,6 +67,8 @@ public class BoardInputManager : MonoBehaviour {
             return;
         }
         grabOffset = tile.transform.position - ToWorld(startPos);
+        grabbedX = tile.CurrentX;
+        grabbedY = tile.CurrentY;
         currentScroller = (AlternateScroller)Instantiate(scrollerPrefab);
         currentScroller.GoWith(tile.transform.position, tile, ToWorld(fingerPos) + grabOffset);
     }
@@ -84,13 +92,21 @@ public class BoardInputManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// The grid takes the slid line in its new order, and the matches it makes go to the director,
-    /// whose match handling enables input again when the cascade ends.
+    /// The crossing line only followed the drag's wiggle, so its tiles go back to the cells the
+    /// grid holds them in; the grid then takes the slid line, in the scroller's order, in the
+    /// grabbed tile's row or column. The matches it makes go to the director, whose match handling
+    /// enables input again when the cascade ends.
     /// </summary>
     void ScrollerAtEnd() {
         List<GridObject> line = currentScroller.GetActualItems();
-        foreach (GridObject tile in line) {
-            _theGrid.PlaceTile(tile, tile.CurrentX, tile.CurrentY);
+        bool horizontal = currentScroller.generallyHorizontal;
+        for (int i = 0; i < (horizontal ? _theGrid.YSize : _theGrid.XSize); i++) {
+            int x = horizontal ? grabbedX : i;
+            int y = horizontal ? i : grabbedY;
+            _theGrid.PlaceTile(_theGrid.GetGridItemAt(x, y), x, y);
+        }
+        for (int i = 0; i < line.Count; i++) {
+            _theGrid.PlaceTile(line[i], horizontal ? i : grabbedX, horizontal ? grabbedY : i);
         }
         MatchSet matches = _matchHelper.GetMatchesContaining(line);
         RemoveScroller();

@@ -74,6 +74,22 @@ public class BoardTests : HostScene
     }
 
     [Fact]
+    public void AShortSlantedDragLeavesEachTileInOneCellAndBreaksItsMatch()
+    {
+        Lay(new string('0', 10), "0000000", "0000000", "0000000", "0000000", "000P000", "000P000", "00P0000");
+        TheGrid grid = Find<TheGrid>();
+
+        // The row wraps one cell right and the crossing column's top tile wraps under the board.
+        string screen = Play("drag 0,-30 5 2.5", "wait 3", "show");
+
+        Assert.Contains(Board(NullBoard), screen);
+        Assert.Contains("Match", screen);
+        var cells = from x in Enumerable.Range(0, 7) from y in Enumerable.Range(0, 7) select (x, y, tile: grid.GetGridItemAt(x, y));
+        Assert.All(cells, cell => Assert.Equal((cell.x, cell.y), (cell.tile.CurrentX, cell.tile.CurrentY)));
+        Assert.Equal(49, cells.Select(cell => cell.tile).Distinct().Count());
+    }
+
+    [Fact]
     public void PuzzleSceneLaysTheBoardOutFromPuzzleDirectorsTileString()
     {
         FirstScene = "puzzle";
