@@ -17,7 +17,6 @@ public static partial class Scenes
         track._theTilePool = pool;
         track._tileGenerator = Object.FindObjectOfType<TileGenerator>();
 
-        // HealthBar keeps the bar's left edge where it is only for a bar centred at x 0.
         HealthBar health = Add<HealthBar>(Obj("HealthBar", null, 0f, -50f, -2f));
         health._healthText = Text("HealthText", "", health.transform, 0f, 10f);
         health._healthSprite = Sprite("HealthFill", "HealthBar", health.transform, 0f, 0f);

@@ -148,22 +148,22 @@ public class AreaTargetter : MonoBehaviour
 
         if (size >= 3)
         {
-            if (currentTarget.CurrentY < _gridReference.YSize)
+            if (currentTarget.CurrentX < _gridReference.XSize - 1 && currentTarget.CurrentY < _gridReference.YSize - 1)
             {
                 validGridObjects.Add(_gridReference.GetGridItemAt(currentTarget.CurrentX + 1, currentTarget.CurrentY + 1));
             }
 
-            if (currentTarget.CurrentY > 0)
+            if (currentTarget.CurrentX > 0 && currentTarget.CurrentY < _gridReference.YSize - 1)
             {
                 validGridObjects.Add(_gridReference.GetGridItemAt(currentTarget.CurrentX - 1, currentTarget.CurrentY + 1));
             }
 
-            if (currentTarget.CurrentX < _gridReference.XSize)
+            if (currentTarget.CurrentX < _gridReference.XSize - 1 && currentTarget.CurrentY > 0)
             {
                 validGridObjects.Add(_gridReference.GetGridItemAt(currentTarget.CurrentX + 1, currentTarget.CurrentY - 1));
             }
 
-            if (currentTarget.CurrentX > 0)
+            if (currentTarget.CurrentX > 0 && currentTarget.CurrentY > 0)
             {
                 validGridObjects.Add(_gridReference.GetGridItemAt(currentTarget.CurrentX - 1, currentTarget.CurrentY - 1));
             }

@@ -83,9 +83,8 @@ public class AttackDeterminer : MonoBehaviour {
             _currentPosition -= TickSpeed * Time.deltaTime;
             if (_currentPosition < _minValue)
             {
-                // Reflects only about zero, not the minimum of 5, so a value of 4 stays 4 below
-                // the range for that frame.
-                _currentPosition = Mathf.Abs(_currentPosition);
+                // Undershoot past the bottom is reflected back, so 4 becomes 6.
+                _currentPosition = _minValue + (_minValue - _currentPosition);
                 _increasing = true;
             }
         }

@@ -349,7 +349,7 @@ public class EventPublisher : MonoBehaviour
 
     internal void FireSpeedGained(GameDirector gameDirector, EventArgs<int> eventArgs)
     {
-        ScoreGained(gameDirector, eventArgs);
+        SpeedChanged(gameDirector, eventArgs);
     }
 
     /// <summary>

@@ -49,7 +49,7 @@ public class HealthBar : MonoBehaviour
         var lengthChange = _startLength - currentLength;
 
         // Moves back by the lost length, halved, so the bar keeps one edge fixed.
-        _healthSprite.transform.position = new Vector3((this._startHealthPosition.x - lengthChange) * .5f, this._startHealthPosition.y, this._startHealthPosition.z);
+        _healthSprite.transform.position = new Vector3(this._startHealthPosition.x - lengthChange * .5f, this._startHealthPosition.y, this._startHealthPosition.z);
     }
 
     /// <summary>

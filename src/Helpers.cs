@@ -39,7 +39,7 @@ public static class Helpers {
     {
         float FullscreenRatio = 160f / Screen.height;
         float pixelSizeToUse = Locator.Portrait ? PixelSize : FullscreenRatio;
-        return pixelSizeToUse/pixelSizeToUse;
+        return pixelSize/(pixelSizeToUse*200f);
     }
 
 	/// <summary>

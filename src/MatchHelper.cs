@@ -158,15 +158,14 @@ public class MatchHelper : MonoBehaviour
                     matches.Add(newHorizontalMatch);
                 }
 
-                // The tiles are popped from the end of the run. Non-wild tiles are counted until
-                // the first wild one; after that only wilds are counted, and the next non-wild
-                // tile stops the loop. Starting from -1 together with the loop's own x++, this
-                // restarts the scan just after a plain run. For R R R, wildHits is 2, so the next
-                // scan starts three cells on. For R R W W, wildHits is 1, so the next scan
-                // restarts on the first W and the trailing wilds can also join the run that
-                // follows.
+                // The tiles are popped from the end of the run. The first non-wild tile popped
+                // stops the loop with wildHits set to the number of tiles before it; a run of
+                // wilds alone counts all its tiles but one. Together with the loop's own x++, this
+                // restarts the scan just after a run that ends on a plain tile, even one with a
+                // wild inside. For R R R, wildHits is 2, so the next scan starts three cells on.
+                // For R R W W, wildHits is 1, so the next scan restarts on the first W and the
+                // trailing wilds can also join the run that follows.
                 var wildHits = -1;
-                var inwildChain = false;
                 while (checkStack.Count != 0)
                 {
                     var tile = checkStack.Pop();
@@ -175,20 +174,13 @@ public class MatchHelper : MonoBehaviour
                     {
                       
                             wildHits++;
-                            inwildChain = true;
 
                        
                     }
                     else
                     {
-                        if (!inwildChain)
-                        {
-                            wildHits++;
-                        }
-                        else
-                        {
-                            break;
-                        }
+                        wildHits = checkStack.Count;
+                        break;
                     }
 
                 }
@@ -253,7 +245,6 @@ public class MatchHelper : MonoBehaviour
                 }
 
                 var wildHits = -1;
-                var inwildChain = false;
                 while (checkStack.Count != 0)
                 {
                     var tile = checkStack.Pop();
@@ -262,21 +253,14 @@ public class MatchHelper : MonoBehaviour
                     {
                      
                             wildHits++;
-                            inwildChain = true;
 
                 
 
                     }
                     else
                     {
-                        if (!inwildChain)
-                        {
-                            wildHits++;
-                        }
-                        else
-                        {
-                            break;
-                        }
+                        wildHits = checkStack.Count;
+                        break;
                     }
                     
                 }
@@ -386,6 +370,8 @@ public class MatchHelper : MonoBehaviour
                 var myUpMost = fakeLine[i].breaky;
                 var myDownMost = fakeLine[i].breaky;
                 var mine = fakeLine[i].breaky;
+                if (mine == null)
+                { continue; }
 
                 var myY = mine.Griddy.CurrentY;
                 var myX = mine.Griddy.CurrentX;
@@ -471,6 +457,8 @@ public class MatchHelper : MonoBehaviour
                 var myUpMost = fakeLine[i].breaky;
                 var myDownMost = fakeLine[i].breaky;
                 var mine = fakeLine[i].breaky;
+                if (mine == null)
+                { continue; }
 
                 var myY = mine.Griddy.CurrentY;
                 var myX = mine.Griddy.CurrentX;

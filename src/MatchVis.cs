@@ -37,15 +37,15 @@ public class MatchVis:MonoBehaviour {
         transform.position = new Vector3(centerMatchPosition.x, centerMatchPosition.y, -1.5f);
         firstClosedFace = ObjectPool.Get().GetOneFace();
         firstClosedFace.transform.position = firstPosition;
-        // Z is set to zero locally before parenting, so the caps sit on this object's Z plane of
+        // Z is set to zero locally after parenting, so the caps sit on this object's Z plane of
         // -1.5.
-        firstClosedFace.transform.localPosition =  firstClosedFace.transform.localPosition.SetZ( 0);
         firstClosedFace.transform.parent = transform;
+        firstClosedFace.transform.localPosition =  firstClosedFace.transform.localPosition.SetZ( 0);
 
         secondClosedFace = ObjectPool.Get().GetOneFace();
         secondClosedFace.transform.position = lastIndex;
-        secondClosedFace.transform.localPosition = secondClosedFace.transform.localPosition.SetZ(0);
         secondClosedFace.transform.parent = transform;
+        secondClosedFace.transform.localPosition = secondClosedFace.transform.localPosition.SetZ(0);
 
         var parentTileVis = firstClosedFace;
         for (int i = 1; i < matchPoints.Count - 1; i++)
@@ -54,9 +54,9 @@ public class MatchVis:MonoBehaviour {
 
             var newMatchPart = ObjectPool.Get().GetTwoFace();
             newMatchPart.transform.position = match;
+            newMatchPart.transform.parent = transform;
             newMatchPart.transform.localPosition = newMatchPart.transform.localPosition.SetZ( 0);
             middleTwoFaces.Add(newMatchPart);
-            newMatchPart.transform.parent = transform;
 
             InBetweenVis spriteBetweenParent;
 

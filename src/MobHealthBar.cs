@@ -36,9 +36,9 @@ public class MobHealthBar : MonoBehaviour
 
         var curLen = _healthSprite.renderer.bounds.max.x - _healthSprite.renderer.bounds.min.x;
         float deadLen = _startLength - curLen;
-        // The bar is then moved by the width it lost, measured from its world bounds, and the
-        // result is halved.
-        _healthSprite.transform.localPosition = new Vector3((_startHealthPosition.x - deadLen) * 0.5f, _startHealthPosition.y, _startHealthPosition.z);
+        // The bar is then moved back by half the width it lost, measured from its world bounds,
+        // so its left edge stays put.
+        _healthSprite.transform.localPosition = new Vector3(_startHealthPosition.x - deadLen * 0.5f, _startHealthPosition.y, _startHealthPosition.z);
     }
 
 }

@@ -66,9 +66,8 @@ public class SmashInteractionController : InteractionControllerBase {
 			if(!spawnedSmash.Handled)
 			{
 				availableSmashes.Add(spawnedSmash);	
-				// Sorted by x so index 0 is the leftmost; GetClosestSmashable relies on this. The
-				// difference is truncated, so obstacles less than a unit apart compare as equal.
-				availableSmashes.Sort(delegate(SmashComponent lhs, SmashComponent rhs) { return System.Convert.ToInt32(lhs.transform.position.x - rhs.transform.position.x); });
+				// Sorted by x so index 0 is the leftmost; GetClosestSmashable relies on this.
+				availableSmashes.Sort(delegate(SmashComponent lhs, SmashComponent rhs) { return lhs.transform.position.x.CompareTo(rhs.transform.position.x); });
 			}
 		}
 

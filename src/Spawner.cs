@@ -29,10 +29,11 @@ public class Spawner : MonoBehaviour
 			
 			InactiveRoomMob mobtoSpawn = database._allRoomMobs.Find(o => o.MobName == MobToSpawn);
 			
-			// Only logs; Initialise below still receives null.
+			// An unknown mob is logged and not spawned.
 			if(mobtoSpawn == null)
 			{
 				Debug.Log("Could not find requested mob");
+				return;
 			}
 										
 			RoomMob newMob = Instantiate(MobPrefab,transform.position,Quaternion.identity) as RoomMob;

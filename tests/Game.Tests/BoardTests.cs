@@ -114,6 +114,10 @@ public class BoardTests : HostScene
         List<Match> matches = Find<MatchHelper>().GetAllMatches();
 
         Assert.Equal(new[] { "Sword 3", "Ring 3", "Key 4" }, matches.Select(m => m.GetMatchType() + " " + m.matchedTiles.Count));
+
+        // A wild inside a run of plain tiles makes one run, counted once, across and up.
+        Lay("", "P000000", "P000000", "P000000", "X000000", "P000000", "P000000", "PPPXPPP");
+        Assert.Equal(new[] { 7, 7 }, Find<MatchHelper>().GetAllMatches().Select(m => m.matchedTiles.Count));
     }
 
     [Fact]
@@ -127,6 +131,12 @@ public class BoardTests : HostScene
         Assert.Same(grid.GetGridItemAt(3, 2), potential.activeObject);
         Assert.Equal(new Vector3(-30f, -10f, 0f), potential.targetPosition);
         Assert.Equal(2, potential.passiveObjects.Count);
+
+        // A cell that holds no tile is passed over.
+        BreakyTile tile = grid.GetGridItemAt(5, 5).breaky;
+        grid.GetGridItemAt(5, 5).breaky = null;
+        Assert.Same(grid.GetGridItemAt(3, 2), Assert.Single(helper.GetPotentialMatches()).activeObject);
+        grid.GetGridItemAt(5, 5).breaky = tile;
 
         new GameObject("Scroller").AddComponent<AlternateScroller>();
         Lay("", NullBoard);

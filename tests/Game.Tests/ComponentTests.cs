@@ -91,12 +91,21 @@ public class ComponentTests : HostScene
         tk2dSprite fill = Find<HealthBar>()._healthSprite;
         float left = fill.renderer.bounds.min.x;
 
+        // A second bar away from x 0 keeps its left edge too.
+        HealthBar other = new GameObject("OtherBar").AddComponent<HealthBar>();
+        other._healthText = other.gameObject.AddComponent<tk2dTextMesh>();
+        other._healthSprite = new GameObject("OtherFill").AddComponent<tk2dSprite>();
+        other._healthSprite.transform.position = new Vector3(40f, -80f, 0f);
+        other._healthSprite.scale = new Vector3(100f, 5f, 1f);
+        Play("wait 0.1");
+
         Player.Get().TakeDamage(50);
         string screen = Play("show");
         Assert.Contains("HealthText: \"50/100\"", screen);
         Assert.Contains("HealthFill [HealthBar] scale 50 at -25,-50", screen);
         Assert.Equal(50f, fill.scale.x);
         Assert.Equal(left, fill.renderer.bounds.min.x);
+        Assert.Equal(-10f, other._healthSprite.renderer.bounds.min.x);
     }
 
     [Fact]
@@ -105,6 +114,7 @@ public class ComponentTests : HostScene
         FirstScene = "room";
         Play();
         MobHealthBar bar = Find<MobHealthBar>();
+        bar._healthSprite.transform.localPosition = new Vector3(10f, 0f, 0f);
         float left = bar._healthSprite.renderer.bounds.min.x;
         bar.init();
         bar.SetHealth(30, 60);
@@ -125,11 +135,9 @@ public class ComponentTests : HostScene
             seen.Add(marker.localPosition.x);
         }
         Assert.InRange(seen.Max(), 45f, 50f);
-        // The bottom reflects about zero, not about the start, so the marker may dip a step's
-        // worth below the start end.
-        Assert.InRange(seen.Skip(30).Min(), -54f, -45f);
+        Assert.InRange(seen.Skip(30).Min(), -50f, -45f);
 
-        // A step past the top comes back by the overshoot; one past the bottom turns it up.
+        // A step past either end comes back by the overshoot and turns.
         determiner._currentPosition = 88f;
         determiner._increasing = true;
         Play("wait 0.03");
@@ -138,7 +146,7 @@ public class ComponentTests : HostScene
         determiner._currentPosition = 6f;
         Play("wait 0.03");
         Assert.True(determiner._increasing);
-        Assert.Equal(Mathf.Abs(6f - 85f / 30f), determiner._currentPosition, 3);
+        Assert.Equal(5f + (5f - (6f - 85f / 30f)), determiner._currentPosition, 3);
     }
 
     [Fact]
@@ -172,12 +180,11 @@ public class ComponentTests : HostScene
         FirstScene = "room";
         Assert.Contains("log Log: Could not find requested mob", Play("show"));
         RoomMob[] mobs = UnityEngine.Object.FindObjectsOfType(typeof(RoomMob)).Cast<RoomMob>().ToArray();
-        Assert.Equal(2, mobs.Length);
+        Assert.Single(mobs);
         Assert.Equal("Goblin", mobs[0]._baseMob.MobName);
         Assert.Equal("Key", mobs[0].preDefinedRewardName);
         Assert.Equal(new Vector2(-60f, 40f), (Vector2)mobs[0].transform.position);
         Assert.Equal("Room", mobs[0].transform.parent.name);
-        Assert.Null(mobs[1]._baseMob);
     }
 
     [Fact]
@@ -250,6 +257,9 @@ public class ComponentTests : HostScene
         }
         Assert.Equal(9, square.GetTargets().Count);
         Assert.Equal(around, new HashSet<GridObject>(square.GetTargets()));
+        // A tile scrolled to the top right corner takes only its neighbours inside the grid.
+        square.currentTarget = grid.GetGridItemAt(6, 6);
+        Assert.Equal(new[] { grid.GetGridItemAt(6, 6), grid.GetGridItemAt(6, 5), grid.GetGridItemAt(5, 6), grid.GetGridItemAt(5, 5) }, square.GetTargets());
 
         // Size 2 takes every cell; at a corner only the neighbours inside the grid, here without
         // the centre.
