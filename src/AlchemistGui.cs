@@ -54,7 +54,7 @@ public class AlchemistGui : OverworldGui
 
 	void activateButton_OnTap (object sender, EventArgs e)
 	{
-		// Stays null until an unlocked slot has been tapped.
+		// Null until an unlocked slot has been tapped, and again once a locked one is.
 		if( currentlySelectedSlot == null)
 			return;
 
@@ -94,6 +94,7 @@ public class AlchemistGui : OverworldGui
 		_potionNameMesh.SetText("Locked");
 		_potionPositiveMesh.SetText(string.Empty);
 		_potionNegativeMesh.SetText(string.Empty);
+		currentlySelectedSlot = null;
 
 		_activateTextMesh.color = Color.gray;
 		_activateTextMesh.Commit();

@@ -82,7 +82,7 @@ public class GeneralPurposeBar : MonoBehaviour
 
                 // Moves the sprite back by the length it lost, halved, to keep one edge in place.
                 // Example: start x 0, shrink of 0.4 gives x -0.2.
-                _barSprite.transform.localPosition = new Vector3((this._startBarPosition.x - lengthChange) * .5f, this._startBarPosition.y, this._startBarPosition.z);
+                _barSprite.transform.localPosition = new Vector3(this._startBarPosition.x - lengthChange * .5f, this._startBarPosition.y, this._startBarPosition.z);
                 break;
             case BarFillType.BottomToTop:
                 _barSprite.scale = new Vector3(this._barSprite.scale.x, newScale, this._barSprite.scale.z);
@@ -91,7 +91,7 @@ public class GeneralPurposeBar : MonoBehaviour
                 var currentBotLength = _barSprite.renderer.bounds.max.y - _barSprite.renderer.bounds.min.y;
                 var botLengthChange = _startLength - currentBotLength;
 
-                _barSprite.transform.localPosition = new Vector3(_startBarPosition.x, (this._startBarPosition.y - botLengthChange) * .5f, this._startBarPosition.z);
+                _barSprite.transform.localPosition = new Vector3(_startBarPosition.x, this._startBarPosition.y - botLengthChange * .5f, this._startBarPosition.z);
                 break;
             default:
                 throw new ArgumentOutOfRangeException();

@@ -79,7 +79,8 @@ public class NewTrainerGui : OverworldGui {
 	}
 
 	/// <summary>
-	/// Saves the new level before refreshing the labels and the perk list.
+	/// Saves the new level before refreshing the labels and the perk list, which gains the perks
+	/// the new level unlocks.
 	/// </summary>
 	public void OnUpgradeCommand () {
 		BuildingUpgradeLevel nextLevel = theDatabase._trainerUpgradeLevels[_buildingUpgradeLevel.UpgradeLevel];
@@ -87,6 +88,7 @@ public class NewTrainerGui : OverworldGui {
 		SerialisationHelper.SetBuildingLevel(OverworldActioner.Trainer, _buildingUpgradeLevel.UpgradeLevel);
 		_thePlayer.Save();
 		SyncUpgradeState();
+		CreateHeaders();
 		UpdateHeaders();
 	}
 
@@ -147,6 +149,8 @@ public class NewTrainerGui : OverworldGui {
 		foreach (Perk perk in theDatabase.AllPerks) {
 			// Perks that need a higher building level are left out of the list.
 			if (perk.UpgradeLevelRequired > _buildingUpgradeLevel.UpgradeLevel) { continue; }
+			// After an upgrade only the perks it unlocked are added.
+			if (allItems.Exists(item => ((PerkHeader)item).UnderlyingPerk == perk)) { continue; }
 			PerkHeader newPerkHeader = (PerkHeader)Instantiate(_perkHeaderPrefab);
 			newPerkHeader.UnderlyingPerk = perk;
 

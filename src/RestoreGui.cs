@@ -92,8 +92,8 @@ public class RestoreGui : OverworldGui
 
         
 
-        // The button is only ever disabled here and never re-enabled, so this check runs once,
-        // from Start.
+        // The button is only ever disabled, here or by its own tap, and never re-enabled, so this
+        // check runs once, from Start.
         if (!hasAllResources || !highestAvailableRank.IsAtLeast(requiredRank)) {
             repairButtonTextMesh.color = Color.grey;
             RestoreButton.collider.enabled = false;
@@ -106,6 +106,8 @@ public class RestoreGui : OverworldGui
     }
 
     private void RestoreButton_OnTap(object sender, EventArgs e) {
+        // One restore per menu: a second tap before the fade covers the screen pays nothing.
+        RestoreButton.collider.enabled = false;
         OverworldJukebox.Get().PlayBuildingRepair();
 
         // The payment is taken straight away, but the building is only restored and the game saved

@@ -163,6 +163,11 @@ public class Socialite : MonoBehaviour
 	{
 		(impl as SocialiteSteam).ResetCheevos();
 	}
+
+	void OnApplicationQuit()
+	{
+		(impl as SocialiteSteam).OnApplicationQuit();
+	}
 	
 	
 }

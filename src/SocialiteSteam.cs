@@ -109,7 +109,10 @@ public class SocialiteSteam : SocialiteImpl
     public bool IsReady()
     { return steamLoaded && AchievementsReady(); }
 
-    void OnApplicationQuit()
+    /// <summary>
+    /// This is no scene component, so Socialite hands its quit on to here.
+    /// </summary>
+    internal void OnApplicationQuit()
     {
         ShutdownSteam();
     }

@@ -80,8 +80,11 @@ public class DungeonSelectTests : HostScene
     {
         Play("show");
         Find<Database>().AllObjectives.Reverse();
+        // A description with no space in its first 24 characters is shown whole.
+        Find<Database>().AllObjectives.Find(o => o.ObjectiveName == "Swordplay")._objectiveDescription = "Match_swords_three_times_in_a_run";
         string screen = Play("tap Dungeon", "wait 3", "show");
         Assert.Equal(new[] { "Learn to Play", "Swordplay", "Woodcutter" }, ObjectiveNames(screen));
+        Assert.Contains("ObjectiveDescription: \"Match_swords_three_times_in_a_run\"", screen);
     }
 
     [Fact]

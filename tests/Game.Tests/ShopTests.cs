@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 /// <summary>
@@ -40,7 +41,8 @@ public class ShopTests : HostScene
         Assert.Contains("Gold: \"200\"", screen);
         Assert.Contains("Wood: \"100\"", screen);
 
-        screen = Play("tap Restore", "show");
+        // A second tap before the fade covers the screen pays nothing.
+        screen = Play("tap Restore", "tap Restore", "show");
         Assert.Contains("Fade [Fade]", screen);
         Assert.DoesNotContain("BlacksmithBuilding", screen);
         Assert.Equal(300, Player.Get().Gold);
@@ -105,6 +107,24 @@ public class ShopTests : HostScene
         screen = Play("tap Back", "show");
         Assert.Contains("played: DoorClose", screen);
         Assert.DoesNotContain(raised, screen);
+    }
+
+    [Fact]
+    public void ProgressBarKeepsItsStartEdgeAlongEitherAxis()
+    {
+        foreach (BarFillType fill in new[] { BarFillType.LeftToRight, BarFillType.BottomToTop }) {
+            GeneralPurposeBar bar = new GameObject("Bar").AddComponent<GeneralPurposeBar>();
+            bar.barFillType = fill;
+            bar._barSprite = new GameObject("Fill").AddComponent<tk2dSprite>();
+            bar._barSprite.transform.parent = bar.transform;
+            bar._barSprite.transform.localPosition = new Vector3(30f, 30f, 0f);
+            bar._barSprite.scale = new Vector3(300f, 300f, 1f);
+
+            bar.SetBarPosition(0, 10, 5);
+
+            Bounds bounds = bar._barSprite.renderer.bounds;
+            Assert.Equal(-120f, fill == BarFillType.LeftToRight ? bounds.min.x : bounds.min.y);
+        }
     }
 
     [Fact]

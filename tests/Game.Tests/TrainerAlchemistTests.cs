@@ -48,6 +48,7 @@ public class TrainerAlchemistTests : HostScene
         Assert.Contains("Gold: \"1350\"", Play("tap Thrifty", "tap Train", "tap UpgradeTrainer", "show"));
         screen = Play("tap Confirm", "show");
         Assert.Contains("TrainerName: \"Trainer Lv.2\"", screen);
+        Assert.Equal(260, RowY(screen, "Strong Arm"));
         Assert.Contains("played: BuildingUpgrade", screen);
         Assert.Equal(2, SerialisationHelper.GetBuildingLevel("Trainer"));
     }
@@ -113,7 +114,10 @@ public class TrainerAlchemistTests : HostScene
         SerialisationHelper.SetBuildingLevel("Puzzled", 1);
         SerialisationHelper.SetRankComplete(1);
 
-        string screen = Play("tap Puzzled", "wait 3", "tap Slot3", "show");
+        // A locked slot tapped after an unlocked one leaves nothing to activate.
+        string screen = Play("tap Puzzled", "wait 3", "tap Slot1", "tap Slot3", "tap Activate", "show");
+        Assert.DoesNotContain("PotionActivate", screen);
+        Assert.False(SerialisationHelper.IsPotionActive("Potion of Thrift"));
         Assert.Contains("Slot2Icon [Potion2]", screen);
         Assert.Contains("Slot3Icon [Rank3]", screen);
         Assert.Contains("Slot3Label: \"Locked\"", screen);
