@@ -19,12 +19,12 @@ public class GridColumn : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns null if no object sits at row p, and throws if two do, because two objects in one
+    /// Returns null if no object sits at the row, and throws if two do, because two objects in one
     /// cell is not allowed.
     /// </summary>
-    internal GridObject GetItemAtRow(int p)
+    internal GridObject GetItemAtRow(int row)
     {
-        var objectsInRow = _objectsInColumn.Where(g => g.CurrentY == p);
+        var objectsInRow = _objectsInColumn.Where(g => g.CurrentY == row);
         if (objectsInRow.Count() == 0)
         {
             return null;

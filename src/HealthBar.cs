@@ -18,7 +18,7 @@ public class HealthBar : MonoBehaviour
     private void Start()
     {
         _thePlayer = Player.Get();
-        _thePlayer.statsUpdated += _theEventPublisher_PlayerStatsUpdated;
+        _thePlayer.statsUpdated += _thePlayer_statsUpdated;
 
         _startHealthScale = _healthSprite.scale.x;
         // Stores the world position, not the local one, because UpdateStats sets a world position.
@@ -29,7 +29,7 @@ public class HealthBar : MonoBehaviour
         UpdateStats((Player) FindObjectOfType(typeof (Player)));
     }
 
-    void _theEventPublisher_PlayerStatsUpdated(object sender, EventArgs e)
+    void _thePlayer_statsUpdated(object sender, EventArgs e)
     {
         UpdateStats(sender as Player);
     }
@@ -58,6 +58,6 @@ public class HealthBar : MonoBehaviour
     /// </summary>
     private void OnDestroy()
     {
-        _thePlayer.statsUpdated -= _theEventPublisher_PlayerStatsUpdated;
+        _thePlayer.statsUpdated -= _thePlayer_statsUpdated;
     }
 }

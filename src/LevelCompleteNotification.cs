@@ -72,13 +72,13 @@ public class LevelCompleteNotification : MonoBehaviour
 
         // The score is read once and reused for the counter, the stat tracker, the top score check
         // and the achievements.
-        int p = _theDirector._scoreTracker.CurrentScore;
+        int score = _theDirector._scoreTracker.CurrentScore;
 
         
 
         
-        SetCounterTo(p);
-        _statTracker.FinalPoints = p;
+        SetCounterTo(score);
+        _statTracker.FinalPoints = score;
 
         // Must run before _thePlayer.Save below so the new top score goes out in the same save
         // pass.
@@ -90,19 +90,19 @@ public class LevelCompleteNotification : MonoBehaviour
 
         // The rank checks overlap: a run starting at rank index 8 or lower with 10,000,000 points
         // fires all three rank achievements.
-        if ((int)this.StartLevelRank.RankIndex <= 8 && p >= 10000000)
+        if ((int)this.StartLevelRank.RankIndex <= 8 && score >= 10000000)
         {
             this._myPublisher.FireScoredTenMilAtExplorer();
         }
-        if ((int)this.StartLevelRank.RankIndex <= 9 && p >= 10000000)
+        if ((int)this.StartLevelRank.RankIndex <= 9 && score >= 10000000)
         {
             this._myPublisher.FireScoredTenMilAtDungeonMaster();
         }
-        if ((int)this.StartLevelRank.RankIndex <= 10 && p >= 10000000)
+        if ((int)this.StartLevelRank.RankIndex <= 10 && score >= 10000000)
         {
             this._myPublisher.FireScoreTenMil();
         }
-        if (this.AllPotionsActive() && p >= 10000000)
+        if (this.AllPotionsActive() && score >= 10000000)
         {
             this._myPublisher.FireTenMilWithAllPotions();
         }
@@ -228,8 +228,8 @@ public class LevelCompleteNotification : MonoBehaviour
                     this._theDatabase.SetRankComplete(objective.AtRank);
                     // An empty marker object that survives the scene load to flag a rank-up to the
                     // next scene.
-                    GameObject scoreToken = new GameObject("RankUpToken");
-                    DontDestroyOnLoad(scoreToken);
+                    GameObject rankUpToken = new GameObject("RankUpToken");
+                    DontDestroyOnLoad(rankUpToken);
                 }
             }
         } 
@@ -284,10 +284,10 @@ public class LevelCompleteNotification : MonoBehaviour
     }
 
 
-    void SetCounterTo(int p)
+    void SetCounterTo(int score)
     {
         // Zero-pads to eight digits, e.g. 4321 shows as 00004321; larger scores print in full.
-        _scoreMesh.SetText(string.Format("{0:00000000}" , p));
+        _scoreMesh.SetText(string.Format("{0:00000000}" , score));
     }
 
     /// <summary>

@@ -69,19 +69,19 @@ public class LevelDescriptor : ScriptableObject
         memento.ItemValues = this.ItemValues;
         memento._levelItems = this.LevelItems;
         memento.LevelType = this.LevelType;
-        GameObject descriptor = new GameObject("Level Token", typeof(LevelDescriptorToken));
-        descriptor.GetComponent<LevelDescriptorToken>()._actual = memento;
-        return descriptor;
+        GameObject token = new GameObject("Level Token", typeof(LevelDescriptorToken));
+        token.GetComponent<LevelDescriptorToken>()._actual = memento;
+        return token;
     }
 
 
     public static LevelDescriptor Create(string levelName, List<string> itemKeys, List<float> itemValues, LevelType levelType)
     {
-        LevelDescriptor generator = ScriptableObject.CreateInstance<LevelDescriptor>();
-        generator.levelNumber = levelName;
-        generator.LevelType = levelType;
-        generator.ItemKeys = itemKeys;
-        generator.ItemValues = itemValues;
-        return generator;
+        LevelDescriptor descriptor = ScriptableObject.CreateInstance<LevelDescriptor>();
+        descriptor.levelNumber = levelName;
+        descriptor.LevelType = levelType;
+        descriptor.ItemKeys = itemKeys;
+        descriptor.ItemValues = itemValues;
+        return descriptor;
     }
 }

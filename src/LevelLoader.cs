@@ -16,13 +16,13 @@ public class LevelLoader : MonoBehaviour
         {
             Rank startLevelRank = ((Database)FindObjectOfType(typeof(Database))).AllRanks[0];
 
-            var bleh =  this.FindObjectOfType<Database>().AllObjectives.Where(objective => startLevelRank.IsAtLeast(objective.AtRank)).
+            var objectives =  this.FindObjectOfType<Database>().AllObjectives.Where(objective => startLevelRank.IsAtLeast(objective.AtRank)).
                 Where(objective => !objective._isComplete).
                 OrderBy(objective => objective.ObjectiveIndex).
                 Take(3).
                 ToList();
             
-            return Level.GetDefault(tileGenerator, bleh, startLevelRank);
+            return Level.GetDefault(tileGenerator, objectives, startLevelRank);
         }
 
         Level level = Level.GetDefault(tileGenerator, token._actual.LevelObjectives, token._actual.LevelRank);

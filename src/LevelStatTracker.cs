@@ -135,7 +135,7 @@ public class LevelStatTracker : MonoBehaviour
         this._theEventPublisher.ItemUnlockedByScroll += new System.EventHandler(this._theEventPublisher_ItemUnlockedByScroll);
         this._theEventPublisher.RoomComponentComplete += new System.EventHandler<RoomComponentCompleteEventArgs>(this._theEventPublisher_RoomComponentComplete);
         this._theEventPublisher.RoomComponentJumped += new System.EventHandler<EventArgs<RoomComponent>>(this._theEventPublisher_RoomComponentJumped);
-        this._theEventPublisher.BestMatchesInTenSeconds += new System.EventHandler<EventArgs<int>>(this._theEventPublisher_BestTenSecondTime);
+        this._theEventPublisher.BestMatchesInTenSeconds += new System.EventHandler<EventArgs<int>>(this._theEventPublisher_BestMatchesInTenSeconds);
         this._theEventPublisher.ItemFound += new System.EventHandler<ItemFoundEventArgs>(this._theEventPublisher_ItemFound);
         this._theEventPublisher.MobKilledWithPoision += new System.EventHandler(this._theEventPublisher_MobKilledWithPoision);
         this._theEventPublisher.MobKilledWithScroll += new System.EventHandler(this._theEventPublisher_MobKilledWithScroll);
@@ -159,7 +159,7 @@ public class LevelStatTracker : MonoBehaviour
     /// <summary>
     /// Overwrites rather than keeping a maximum; the value as last published wins.
     /// </summary>
-    void _theEventPublisher_BestTenSecondTime(object sender, EventArgs<int> e)
+    void _theEventPublisher_BestMatchesInTenSeconds(object sender, EventArgs<int> e)
     {
         BestMatchesInTensconds = e.TheValue;
     }

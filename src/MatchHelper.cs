@@ -435,16 +435,16 @@ public class MatchHelper : MonoBehaviour
                     //add up to down
                     var newPotentialMatch = CreateMatch(myDownMost, mine, fakeLine, mine.Griddy);//create match at original location
 
-                    var downyMatch = CreateMatch(mine, myUpMost, fakeLine, mine.Griddy);
+                    var upMostMatch = CreateMatch(mine, myUpMost, fakeLine, mine.Griddy);
                     //add down to up
                     if (newPotentialMatch != null)
                     {
                         partialMatches.Add(newPotentialMatch);
                     }
-                    if (downyMatch != null)
+                    if (upMostMatch != null)
                     {
                         //And the other direction
-                        partialMatches.Add(downyMatch);
+                        partialMatches.Add(upMostMatch);
                     }
 
                 }
@@ -525,16 +525,16 @@ public class MatchHelper : MonoBehaviour
                     var newPotentialMatch = CreateMatch(myUpMost, mine, fakeLine, mine.Griddy);//create match at original location
 
 
-                    var downyhawkMatch = CreateMatch(mine, myDownMost, fakeLine, mine.Griddy);
+                    var downMostMatch = CreateMatch(mine, myDownMost, fakeLine, mine.Griddy);
 
                     if (newPotentialMatch != null)
                     {
                         partialMatches.Add(newPotentialMatch);
                     }
 
-                    if (downyhawkMatch != null)
+                    if (downMostMatch != null)
                     {
-                        partialMatches.Add(downyhawkMatch);
+                        partialMatches.Add(downMostMatch);
                     }
 
                 }
@@ -610,8 +610,8 @@ public class MatchHelper : MonoBehaviour
        
         UpdateListOrder(direction, tilesInRow);
 
-        var aMatch = GetTentativeMatches(tilesInRow, direction);
-        foreach (var match in aMatch)
+        var tentativeMatches = GetTentativeMatches(tilesInRow, direction);
+        foreach (var match in tentativeMatches)
         {
             //we could technically get *two* matches in some cases - so discount the middle-man if there are
             var passiveObjects = match.matchedTiles;
@@ -635,14 +635,14 @@ public class MatchHelper : MonoBehaviour
     {
         for (int itemRow = 0; itemRow < containedItems.Count; itemRow++)
         {
-            var thg = containedItems[itemRow];
+            var tile = containedItems[itemRow];
             if (LineScrollDirection == ScrollDirection.Horizontal)
             {
-                thg.CurrentX = itemRow;
+                tile.CurrentX = itemRow;
             } 
             else
             {
-                thg.CurrentY = itemRow;
+                tile.CurrentY = itemRow;
             }
         }
     }

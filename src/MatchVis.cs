@@ -31,9 +31,9 @@ public class MatchVis:MonoBehaviour {
     private void CreateBaseTiles()
     {
         var firstPosition = matchPoints[0];
-        var lastIndex = matchPoints[matchPoints.Count - 1];
+        var lastPosition = matchPoints[matchPoints.Count - 1];
 
-        var centerMatchPosition = (firstPosition + lastIndex) / 2;
+        var centerMatchPosition = (firstPosition + lastPosition) / 2;
         transform.position = new Vector3(centerMatchPosition.x, centerMatchPosition.y, -1.5f);
         firstClosedFace = ObjectPool.Get().GetOneFace();
         firstClosedFace.transform.position = firstPosition;
@@ -43,17 +43,17 @@ public class MatchVis:MonoBehaviour {
         firstClosedFace.transform.localPosition =  firstClosedFace.transform.localPosition.SetZ( 0);
 
         secondClosedFace = ObjectPool.Get().GetOneFace();
-        secondClosedFace.transform.position = lastIndex;
+        secondClosedFace.transform.position = lastPosition;
         secondClosedFace.transform.parent = transform;
         secondClosedFace.transform.localPosition = secondClosedFace.transform.localPosition.SetZ(0);
 
         var parentTileVis = firstClosedFace;
         for (int i = 1; i < matchPoints.Count - 1; i++)
         {
-            var match = matchPoints[i];
+            var point = matchPoints[i];
 
             var newMatchPart = ObjectPool.Get().GetTwoFace();
-            newMatchPart.transform.position = match;
+            newMatchPart.transform.position = point;
             newMatchPart.transform.parent = transform;
             newMatchPart.transform.localPosition = newMatchPart.transform.localPosition.SetZ( 0);
             middleTwoFaces.Add(newMatchPart);

@@ -104,12 +104,12 @@ public class SmashInteractionController : InteractionControllerBase {
 	/// </summary>
 	public override void  NotifyMatch (BlockType blockType, int count, MatchSource source)
 	{
-		foreach(SmashComponent pos in availableSmashes)
+		foreach(SmashComponent smash in availableSmashes)
 		{
-			if(pos.smashType == blockType)
+			if(smash.smashType == blockType)
 			{
 				_smashDirector.NotifySmashSuccess();
-				pos.DoBoardBreak(1.0f);
+				smash.DoBoardBreak(1.0f);
 				break;
 			}
 		}
@@ -169,7 +169,7 @@ public class SmashInteractionController : InteractionControllerBase {
 	/// <summary>
 	/// Returns true when there is no bar.
 	/// </summary>
-	internal bool HasChargeBar ()
+	internal bool HasNoChargeBar ()
 	{
 		return currentChargeBar == null;
 	}

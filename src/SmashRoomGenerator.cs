@@ -70,7 +70,7 @@ public class SmashRoomGenerator : RoomGeneratorBase
 		if(DoStatefulSpawnRoll())
 		{
 			currentGraceGens = 0;
-			RoomComponent theComponent = GetComponent() as RoomComponent;
+			RoomComponent theComponent = CreateSmashComponent() as RoomComponent;
 			
 			theComponent.transform.position = position;
 			theComponent.transform.parent = roomParent.transform;
@@ -80,7 +80,7 @@ public class SmashRoomGenerator : RoomGeneratorBase
 	}
 	
 
-	private RoomComponent GetComponent()
+	private RoomComponent CreateSmashComponent()
 	{
 		SmashComponent toMake = Instantiate(smashComponentPrefab) as SmashComponent;
 		

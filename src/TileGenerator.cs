@@ -179,27 +179,27 @@ public class TileGenerator : MonoBehaviour {
 	/// Slots here must line up with the tutorial letters in DoTutorialTile; an unlisted block type
 	/// returns null.
 	/// </summary>
-	internal InactiveBreakyTile GetByBreakyType(BlockType newTile) {
+	internal InactiveBreakyTile GetByBreakyType(BlockType blockType) {
 		if (theDatabase.AllBreakyTiles.Count != 9) {
 			Debug.LogError("Wrong amount of breakies. somethign is very wrong");
 		}
-		if (newTile == BlockType.Sword) {
+		if (blockType == BlockType.Sword) {
 			return theDatabase.AllBreakyTiles[0];
-		} else if (newTile == BlockType.Ring) {
+		} else if (blockType == BlockType.Ring) {
 			return theDatabase.AllBreakyTiles[1];
-		} else if (newTile == BlockType.Key) {
+		} else if (blockType == BlockType.Key) {
 			return theDatabase.AllBreakyTiles[2];
-		} else if (newTile == BlockType.Item) {
+		} else if (blockType == BlockType.Item) {
 			return theDatabase.AllBreakyTiles[3];
-		} else if (newTile ==  BlockType.Boots) {
+		} else if (blockType ==  BlockType.Boots) {
 			return theDatabase.AllBreakyTiles[4];
-		} else if (newTile == BlockType.Stone) {
+		} else if (blockType == BlockType.Stone) {
 			return theDatabase.AllBreakyTiles[5];
-		} else if (newTile == BlockType.Wood) {
+		} else if (blockType == BlockType.Wood) {
 			return theDatabase.AllBreakyTiles[6];
-		} else if (newTile == BlockType.Wild) {
+		} else if (blockType == BlockType.Wild) {
 			return theDatabase.AllBreakyTiles[7];
-		} else if (newTile == BlockType.Null) {
+		} else if (blockType == BlockType.Null) {
 			return theDatabase.AllBreakyTiles[8];
 		}
 		return null;
