@@ -90,15 +90,15 @@ public class LevelCompleteNotification : MonoBehaviour
 
         // The rank checks overlap: a run starting at rank index 8 or lower with 10,000,000 points
         // fires all three rank achievements.
-        if ((int)this.StartLevelRank.RankIndex <= 8 && score >= 10000000)
+        if (this.StartLevelRank.RankIndex <= 8 && score >= 10000000)
         {
             this._myPublisher.FireScoredTenMilAtExplorer();
         }
-        if ((int)this.StartLevelRank.RankIndex <= 9 && score >= 10000000)
+        if (this.StartLevelRank.RankIndex <= 9 && score >= 10000000)
         {
             this._myPublisher.FireScoredTenMilAtDungeonMaster();
         }
-        if ((int)this.StartLevelRank.RankIndex <= 10 && score >= 10000000)
+        if (this.StartLevelRank.RankIndex <= 10 && score >= 10000000)
         {
             this._myPublisher.FireScoreTenMil();
         }

@@ -54,7 +54,7 @@ public class LevelDescriptor : ScriptableObject
     {
         this._levelItems.Clear();
         for (int i = 0; i < ItemKeys.Count; i++)
-            this._levelItems.Add((string)this.ItemKeys[i], (float)this.ItemValues[i]);
+            this._levelItems.Add(this.ItemKeys[i], this.ItemValues[i]);
     }
     
     

@@ -307,7 +307,7 @@ public class LevelStatTracker : MonoBehaviour
         }
 
         // The DamageEffect check comes first, so the cast never sees a null.
-        if (e.TheValue.effects[0] is DamageEffect && (AttackType)(e.TheValue.effects[0] as DamageEffect).AttackType == AttackType.Axe)
+        if (e.TheValue.effects[0] is DamageEffect && (e.TheValue.effects[0] as DamageEffect).AttackType == AttackType.Axe)
         {
             AxeUses++;
         }

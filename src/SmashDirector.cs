@@ -112,7 +112,7 @@ public class SmashDirector : GameDirectorBase
 	/// </summary>
 	public override void BoostTime(int matchCount, bool characterShift)
 	{
-		float VerticalMove = (float)matchCount / 5.0f;
+		float VerticalMove = matchCount / 5.0f;
 		
 		if((playerProgress) > 70)
 		{

@@ -70,7 +70,7 @@ public class SmashRoomGenerator : RoomGeneratorBase
 		if(DoStatefulSpawnRoll())
 		{
 			currentGraceGens = 0;
-			RoomComponent theComponent = CreateSmashComponent() as RoomComponent;
+			RoomComponent theComponent = CreateSmashComponent();
 			
 			theComponent.transform.position = position;
 			theComponent.transform.parent = roomParent.transform;
