@@ -118,19 +118,19 @@ public class AlchemistGui : OverworldGui
 	/// Splits once at the last space within the first 30 characters; e.g. 40 characters with that
 	/// space at index 25 give 25, a newline, then 14. The second line may exceed 30.
 	/// </summary>
-	private string SplitText(string p)
+	private string SplitText(string text)
 	{
-		if( p.Length > 30)
+		if( text.Length > 30)
 		{
-			string shortenedString = p.Substring(0,30);
+			string shortenedString = text.Substring(0,30);
 			int idx = shortenedString.LastIndexOf(" ");
-			string smaller = p.Substring(0,idx);
-			string split = p.Substring(idx +1, p.Length - smaller.Length - 1);
+			string smaller = text.Substring(0,idx);
+			string split = text.Substring(idx +1, text.Length - smaller.Length - 1);
 
 			return (smaller + Environment.NewLine+ split);
 		}
 		
-		return p;
+		return text;
 	}
 
 }

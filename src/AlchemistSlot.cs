@@ -64,12 +64,12 @@ public class AlchemistSlot : MonoBehaviour {
     /// Background sprite, flag and stored state always change together; toggling through this keeps
     /// them in step.
     /// </summary>
-    internal void SetActive(bool p)
+    internal void SetActive(bool isActive)
     {
-        var sprite = p ? "GenericSquareButtonDownGlow" : "GenericSquareButtonDown";
+        var sprite = isActive ? "GenericSquareButtonDownGlow" : "GenericSquareButtonDown";
         slotBackground.SetSpriteTo(sprite);
-        PotionIsActive = p;
-        if (p)
+        PotionIsActive = isActive;
+        if (isActive)
         {
             SerialisationHelper.SetPotionActive(_potionRepresented, true);
         }

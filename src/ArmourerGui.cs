@@ -66,20 +66,20 @@ public class ArmourerGui : OverworldGui
 		// UpgradeLevel is 1-based, so using it as an index reads the next level's entry. At level
 		// 3 the button's collider is disabled in SyncDisplay, which keeps this from reading past a
 		// three-entry table.
-		BuildingUpgradeLevel magicRequirement = theDatabase._armourerUpgradeLevels[_buildingUpgradeLevel.UpgradeLevel];
+		BuildingUpgradeLevel nextLevel = theDatabase._armourerUpgradeLevels[_buildingUpgradeLevel.UpgradeLevel];
 
 		// True only when gold, stone and wood each cover the filtered cost. The wood test is the
 		// same >= comparison written as a negation.
-		bool delusional = thePlayer.Gold >= filter.BuildingUpgradeCost(magicRequirement.GoldCost) && 
-						  thePlayer.CurrentStone >= filter.BuildingUpgradeCost(magicRequirement.StoneCost) && 
-						  !(thePlayer.CurrentWood < filter.BuildingUpgradeCost(magicRequirement.WoodCost));
+		bool canAfford = thePlayer.Gold >= filter.BuildingUpgradeCost(nextLevel.GoldCost) && 
+						  thePlayer.CurrentStone >= filter.BuildingUpgradeCost(nextLevel.StoneCost) && 
+						  !(thePlayer.CurrentWood < filter.BuildingUpgradeCost(nextLevel.WoodCost));
 
 		UpgradeConfirmationGui upgrader = (UpgradeConfirmationGui)GameObject.Instantiate(_upgradeConfirmationPrefab,
 		                                                                                 new Vector3(0f,0f,LayerHelp.UpgradeConfirmationLayer),
 		                                                                                 Quaternion.identity);
 		// The confirmation screen receives the affordability flag and calls OnUpgradeCommand back.
 		// This handler charges nothing itself.
-		upgrader.LoadTo(magicRequirement, "Upgrade the Armorer to\nunlock higher levels of\narmor upgrades", delusional, OnUpgradeCommand, this);
+		upgrader.LoadTo(nextLevel, "Upgrade the Armorer to\nunlock higher levels of\narmor upgrades", canAfford, OnUpgradeCommand, this);
 	}
 	
 	/// <summary>

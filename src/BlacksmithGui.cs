@@ -65,20 +65,20 @@ public class BlacksmithGui : OverworldGui
 	{
 		// Indexing with the 1-based current level reads the next level's entry. Disabling the
 		// button at level 3 keeps this from running past a three-entry table.
-		BuildingUpgradeLevel magicRequirement = theDatabase._blacksmithUpgradeLevels[_buildingUpgradeLevel.UpgradeLevel];
+		BuildingUpgradeLevel nextLevel = theDatabase._blacksmithUpgradeLevels[_buildingUpgradeLevel.UpgradeLevel];
 							
 		// True when gold, stone and wood each meet the filtered building cost. The wood test is >=
 		// in negated form.
-		bool delusional = thePlayer.Gold >= filter.BuildingUpgradeCost(magicRequirement.GoldCost) && 
-						  thePlayer.CurrentStone >= filter.BuildingUpgradeCost(magicRequirement.StoneCost) && 
-						  !(thePlayer.CurrentWood < filter.BuildingUpgradeCost(magicRequirement.WoodCost));
+		bool canAfford = thePlayer.Gold >= filter.BuildingUpgradeCost(nextLevel.GoldCost) && 
+						  thePlayer.CurrentStone >= filter.BuildingUpgradeCost(nextLevel.StoneCost) && 
+						  !(thePlayer.CurrentWood < filter.BuildingUpgradeCost(nextLevel.WoodCost));
 
 		UpgradeConfirmationGui upgrader = (UpgradeConfirmationGui)GameObject.Instantiate(_upgradeConfirmationPrefab,
 		                                                                                 new Vector3(0f,0f,LayerHelp.UpgradeConfirmationLayer),
 		                                                                                 Quaternion.identity);
 		// Payment and confirmation are handled by the confirmation screen, which calls
 		// OnUpgradeCommand back.
-		upgrader.LoadTo(magicRequirement, "Upgrade the Blacksmith to\nunlock higher levels of\nweapon upgrades", delusional, OnUpgradeCommand, this);
+		upgrader.LoadTo(nextLevel, "Upgrade the Blacksmith to\nunlock higher levels of\nweapon upgrades", canAfford, OnUpgradeCommand, this);
 	}
 	
 	/// <summary>

@@ -345,19 +345,19 @@ using Random = UnityEngine.Random;
 
             for (int i = 0; i < 3; i++)
             {
-                ObjectivePanel tmp = (ObjectivePanel)Instantiate(_objectivePanelPrefab, objectivePanelStartPositions[i], Quaternion.identity);
+                ObjectivePanel panel = (ObjectivePanel)Instantiate(_objectivePanelPrefab, objectivePanelStartPositions[i], Quaternion.identity);
                 bool active = i < currentObjectives.Count;
                 // Requires AllObjectives to be non-empty even when no objective is open.
                 var objective = active ? currentObjectives[i] : _theDatabase.AllObjectives[0];
-                tmp.InitialiseToObjective(objective);
+                panel.InitialiseToObjective(objective);
 
-                _currentObjectivePanels.Add(tmp);
+                _currentObjectivePanels.Add(panel);
 
-                tmp.transform.parent = transform;
+                panel.transform.parent = transform;
 
                 if (i >= currentObjectives.Count)
                 {
-                    tmp.gameObject.SetActiveRecursively(false);
+                    panel.gameObject.SetActiveRecursively(false);
                 }
             }
         }
@@ -400,26 +400,26 @@ using Random = UnityEngine.Random;
 
         private LevelDescriptorToken GenerateLevelToken()
         {
-            LevelDescriptorToken tmp =
+            LevelDescriptorToken token =
                 new GameObject("LevelToken", typeof (LevelDescriptorToken)).GetComponent<LevelDescriptorToken>();
-            var x =
+            var descriptor =
                 ScriptableObject.CreateInstance<LevelDescriptor>();
-            x.ItemKeys = new List<string>()
+            descriptor.ItemKeys = new List<string>()
                 {
                     "Goblin","Cobra", "Amoeba", "Pirate", "FireElemental","Wood","Stone","Chest"
                 };
             // Weights pair by position with ItemKeys; the eight values add up to 1.0 (5 × 0.142 +
             // 2 × 0.102 + 0.05).
-            x.ItemValues = new List<float>()
+            descriptor.ItemValues = new List<float>()
                 {
                     0.142f,0.142f,0.142f,0.142f,0.142f,0.102f,0.102f,0.05f
                 };
 
             // The list is shared with the token, not copied.
-            x.LevelObjectives = currentObjectives;
-            x.LevelRank = selectedRank;
-            tmp._actual = x;
-            return tmp;
+            descriptor.LevelObjectives = currentObjectives;
+            descriptor.LevelRank = selectedRank;
+            token._actual = descriptor;
+            return token;
         }
 
         private void OnDestroy()

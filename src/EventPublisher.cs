@@ -564,12 +564,12 @@ public class EventPublisher : MonoBehaviour
         }
     }
 
-    internal void FireLongMatch(int p)
+    internal void FireLongMatch(int length)
     {
 
         if (LongMatch != null)
         {
-            LongMatch(this, new EventArgs<int>(p));
+            LongMatch(this, new EventArgs<int>(length));
         }
     }
 
@@ -600,11 +600,11 @@ public class EventPublisher : MonoBehaviour
         }
     }
 
-    internal void FireBestMatchesInTenSeconds(int time)
+    internal void FireBestMatchesInTenSeconds(int matchCount)
     {
         if (BestMatchesInTenSeconds != null)
         {
-            BestMatchesInTenSeconds(this, new EventArgs<int>(time));
+            BestMatchesInTenSeconds(this, new EventArgs<int>(matchCount));
         }
     }
 

@@ -239,21 +239,21 @@ public static class Helpers {
 	/// Splits at the last space within maxLength and goes on splitting the remainder. A word with
 	/// no space inside maxLength is returned whole.
 	/// </summary>
-	public static string SplitText(string p, int maxLength)
+	public static string SplitText(string text, int maxLength)
 	{
-		if (p.Length > maxLength)
+		if (text.Length > maxLength)
 		{
-			var sub = p.Substring(0, maxLength);
+			var sub = text.Substring(0, maxLength);
 			var lastSpace = sub.LastIndexOf(" ");
 
 			if (lastSpace==-1)
 			{
-				return p;
+				return text;
 			}
 
-			var first = p.Substring(0, lastSpace);
+			var first = text.Substring(0, lastSpace);
 			// This takes everything after the space, so second is the rest of the string.
-			var second = p.Substring(lastSpace + 1, p.Length - first.Length - 1);
+			var second = text.Substring(lastSpace + 1, text.Length - first.Length - 1);
 			if (second.Length>maxLength)
 			{
 				second = SplitText(second, maxLength);
@@ -261,7 +261,7 @@ public static class Helpers {
 			return first + System.Environment.NewLine + second;
 		}
 
-		return p;
+		return text;
 	}
 
     /// <summary>
@@ -286,16 +286,16 @@ public static class Helpers {
     /// </summary>
     internal static float Highest(List<Vector3> matchPoints, bool YNotX)
     {
-        float lowest = -99999f;
+        float highest = -99999f;
         foreach (var point in matchPoints)
         {
             var compare = YNotX ? point.y : point.x;
-            if (compare > lowest)
+            if (compare > highest)
             {
-                lowest = compare;
+                highest = compare;
             }
         }
-        return lowest;
+        return highest;
     }
 
     /// <summary>

@@ -70,8 +70,8 @@ public class JewelerGui : OverworldGui
 
             // The confirmation opens even when the player cannot afford it; canAfford is passed in
             // for it to use.
-            var tmp = (UpgradeConfirmationGui)Instantiate(_upgradeConfirmationPrefab, new Vector3(0, 0, LayerHelp.UpgradeConfirmationLayer), Quaternion.identity);
-            tmp.LoadTo(nextLevel, "Upgrade the Staffmaker to\nunlock higher levels of\nstaff upgrades", canAfford, OnUpgradeCommand, this);
+            var confirmationGui = (UpgradeConfirmationGui)Instantiate(_upgradeConfirmationPrefab, new Vector3(0, 0, LayerHelp.UpgradeConfirmationLayer), Quaternion.identity);
+            confirmationGui.LoadTo(nextLevel, "Upgrade the Staffmaker to\nunlock higher levels of\nstaff upgrades", canAfford, OnUpgradeCommand, this);
 
         }
 

@@ -77,18 +77,18 @@ public class ObjectivePanel : MonoBehaviour {
 	/// Text longer than 24 characters is split at the last space within the first 24. If there is
 	/// no space there, the text is left whole.
 	/// </summary>
-	private string SplitText(string p) {
-		if (p.Length > 24) {
-			string part1 = p.Substring(0, 24);
+	private string SplitText(string text) {
+		if (text.Length > 24) {
+			string part1 = text.Substring(0, 24);
 			int lastSpace = part1.LastIndexOf(" ");
 			if (lastSpace == -1) {
-				return p;
+				return text;
 			}
-			string finalPart1 = p.Substring(0, lastSpace);
-			string finalPart2 = p.Substring(lastSpace + 1, p.Length - finalPart1.Length - 1);
+			string finalPart1 = text.Substring(0, lastSpace);
+			string finalPart2 = text.Substring(lastSpace + 1, text.Length - finalPart1.Length - 1);
 			return finalPart1 + System.Environment.NewLine + finalPart2;
 		} else {
-			return p;
+			return text;
 		}
 	}
 }

@@ -23,11 +23,11 @@ public class OverworldInputManager : MonoBehaviour {
     /// Scrolls one tick only when the hovered collider is an item whose parent holds a
     /// ScrollingList; true means the wheel moved up.
     /// </summary>
-    private void DoWheel(bool p) {
+    private void DoWheel(bool up) {
         GameObject atTapPosition = PickObject(Input.mousePosition);
         if (atTapPosition == null) { return; }
         if (atTapPosition.transform.parent != null && atTapPosition.transform.parent.GetComponent<ScrollingList>() != null) {
-            atTapPosition.transform.parent.GetComponent<ScrollingList>().DoSingleTick(p);
+            atTapPosition.transform.parent.GetComponent<ScrollingList>().DoSingleTick(up);
         }
     }
 

@@ -59,12 +59,11 @@ public class OverworldScoreCounter : MonoBehaviour {
         int.Parse(actualScore[1].ToString()),
         int.Parse(actualScore[0].ToString()),};
 
-        // Despite its name, this holds the index of the highest nonzero digit: for 340 it is 2,
-        // and -1 for a score of 0.
-        int indexofLastZero = -1;
+        // The index of the highest nonzero digit: for 340 it is 2, and -1 for a score of 0.
+        int indexOfHighestNonZero = -1;
         for (int i = finalScore.Length - 1; i >= 0; i--) {
             if (finalScore[i] != 0) {
-                indexofLastZero = i;
+                indexOfHighestNonZero = i;
                 break;
             }
         }
@@ -72,31 +71,31 @@ public class OverworldScoreCounter : MonoBehaviour {
         // Times in seconds at which each digit, from units upward, stops. Digits above the highest
         // nonzero one stop 0.1 s apart, so larger scores spin longer.
         float[] timesToWait = new float[8];
-        if (indexofLastZero == 7) {
+        if (indexOfHighestNonZero == 7) {
             timesToWait = new float[] { 0.3f, 0.6f, 1f, 1.5f, 2.4f, 4.0f, 5.0f, 6.0f };
         }
-        if (indexofLastZero == 6) {
+        if (indexOfHighestNonZero == 6) {
             timesToWait = new float[] { 0.3f, 0.6f, 1f, 1.5f, 2.4f, 4.0f, 5.0f, 5.1f };
         }
-        if (indexofLastZero == 5) {
+        if (indexOfHighestNonZero == 5) {
             timesToWait = new float[] { 0.3f, 0.6f, 1f, 1.5f, 2.4f, 4.0f, 4.1f, 4.2f };
         }
-        if (indexofLastZero == 4) {
+        if (indexOfHighestNonZero == 4) {
             timesToWait = new float[] { 0.3f, 0.6f, 1f, 1.5f, 2.4f, 2.5f, 2.6f, 2.7f };
         }
-        if (indexofLastZero == 3) {
+        if (indexOfHighestNonZero == 3) {
             timesToWait = new float[] { 0.3f, 0.6f, 1f, 1.5f, 1.6f, 1.7f, 1.8f, 1.9f };
         }
-        if (indexofLastZero == 2) {
+        if (indexOfHighestNonZero == 2) {
             timesToWait = new float[] { 0.3f, 0.6f, 1f, 1.1f, 1.2f, 1.3f, 1.4f, 1.5f };
         }
-        if (indexofLastZero == 1) {
+        if (indexOfHighestNonZero == 1) {
             timesToWait = new float[] { 0.3f, 0.6f, 0.7f, 0.8f, 0.9f, 1.0f, 1.1f, 1.2f };
         }
-        if (indexofLastZero == 0) {
+        if (indexOfHighestNonZero == 0) {
             timesToWait = new float[] { 0.3f, 0.4f, 0.5f, 0.6f, 0.7f, 0.8f, 0.9f, 1.0f };
         }
-        if (indexofLastZero == -1) {
+        if (indexOfHighestNonZero == -1) {
             timesToWait = new float[] { 0.1f, 0.1f, 0.1f, 0.1f, 0.1f, 0.1f, 0.1f, 0.1f };
         }
 

@@ -198,12 +198,12 @@ public class Player : MonoBehaviour
     }
 
     /// <summary>
-    /// Healing is capped at TotalHitPoints. For example, with 40 of 50 and p = 20, the result is
+    /// Healing is capped at TotalHitPoints. For example, with 40 of 50 and amount = 20, the result is
     /// 50.
     /// </summary>
-    internal void HealFor(int p)
+    internal void HealFor(int amount)
     {
-        CurrentHitPoints = Mathf.Min(_totalHitPoints, CurrentHitPoints + p);
+        CurrentHitPoints = Mathf.Min(_totalHitPoints, CurrentHitPoints + amount);
     }
 
     internal void RestoreAP(int p)
@@ -256,21 +256,21 @@ public class Player : MonoBehaviour
     /// <summary>
     /// Score is accepted but changes nothing here. Any value not listed throws.
     /// </summary>
-    internal void AddResource(ResourceType resourceType, int p)
+    internal void AddResource(ResourceType resourceType, int amount)
     {
         switch (resourceType)
         {
             case ResourceType.Wood:
-                CurrentWood += p;
+                CurrentWood += amount;
                 break;
             case ResourceType.Stone:
-                CurrentStone += p;
+                CurrentStone += amount;
                 break;
             case ResourceType.Gold:
-                Gold += p;
+                Gold += amount;
                 break;
             case ResourceType.Experience:
-                Experience += p;
+                Experience += amount;
                 break;
             case ResourceType.Score:
                 break;

@@ -59,18 +59,18 @@ public class ShieldmakerGui : OverworldGui
     {
         // UpgradeLevel is one-based, so using it as an index fetches the entry one above the
         // current level.
-        var levelDown = theDatabase._shieldmakerUpgradeLevels[_buildingUpgradeLevel.UpgradeLevel];
+        var nextLevel = theDatabase._shieldmakerUpgradeLevels[_buildingUpgradeLevel.UpgradeLevel];
 
         // The cost check runs every resource through the filter, the same way the charge for it
         // would be adjusted.
-        var canAfford = thePlayer.Gold >= filter.BuildingUpgradeCost(levelDown.GoldCost) &&
-                        thePlayer.CurrentStone >= filter.BuildingUpgradeCost(levelDown.StoneCost) &&
-                        thePlayer.CurrentWood >= filter.BuildingUpgradeCost(levelDown.WoodCost);
+        var canAfford = thePlayer.Gold >= filter.BuildingUpgradeCost(nextLevel.GoldCost) &&
+                        thePlayer.CurrentStone >= filter.BuildingUpgradeCost(nextLevel.StoneCost) &&
+                        thePlayer.CurrentWood >= filter.BuildingUpgradeCost(nextLevel.WoodCost);
 
         var confirmationGui = (UpgradeConfirmationGui)Instantiate(_upgradeConfirmationPrefab, new Vector3(0, 0, LayerHelp.UpgradeConfirmationLayer), Quaternion.identity);
         // The confirmation screen is handed the affordability result and calls OnUpgradeCommand
         // back if the player confirms.
-        confirmationGui.LoadTo(levelDown, "Upgrade the Shieldmaker to\nunlock higher levels of\nshield upgrades", canAfford, OnUpgradeCommand, this);
+        confirmationGui.LoadTo(nextLevel, "Upgrade the Shieldmaker to\nunlock higher levels of\nshield upgrades", canAfford, OnUpgradeCommand, this);
     }
 
     /// <summary>
@@ -79,8 +79,8 @@ public class ShieldmakerGui : OverworldGui
     /// </summary>
     public void OnUpgradeCommand()
     {
-        var levelDown = theDatabase._shieldmakerUpgradeLevels[_buildingUpgradeLevel.UpgradeLevel];
-        _buildingUpgradeLevel = levelDown;
+        var nextLevel = theDatabase._shieldmakerUpgradeLevels[_buildingUpgradeLevel.UpgradeLevel];
+        _buildingUpgradeLevel = nextLevel;
         SerialisationHelper.SetBuildingLevel(OverworldActioner.Shieldmaker, _buildingUpgradeLevel.UpgradeLevel);
         thePlayer.Save();
         SyncDisplay();
