@@ -113,7 +113,7 @@ public class OverworldJukebox : MonoBehaviour {
         if (!musicSource.isPlaying) {
             AudioClip track = musicTracks[Random.Range(0, musicTracks.Count)];
             musicSource.clip = track;
-            musicSource.Play((ulong)60000);
+            musicSource.Play(60000);
         }
     }
     internal void PlaySwipe() {

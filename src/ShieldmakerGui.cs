@@ -159,7 +159,7 @@ public class ShieldmakerGui : OverworldGui
         // Payment and the shield change are saved before the animation starts, so the purchase
         // stays in place even if the screen closes partway through.
         thePlayer.RemoveMoney(filter.ShieldUpgradeCost(_nextShieldType.GoldCost), filter.ShieldUpgradeCost(_nextShieldType.NuggetCost), filter.ShieldUpgradeCost(_nextShieldType.ShardCost), filter.ShieldUpgradeCost(_nextShieldType.CrystalCost));
-        thePlayer.Shield.ShieldType = (ShieldTypeUpgrade)_nextShieldType;
+        thePlayer.Shield.ShieldType = _nextShieldType;
 
         thePlayer.Save();
         // Back is disabled until AnticipationAnimation finishes, so the screen can't close while
@@ -223,7 +223,7 @@ public class ShieldmakerGui : OverworldGui
         }
 
         thePlayer.RemoveMoney(filter.ShieldUpgradeCost(_nextShieldMaterial.GoldCost), filter.ShieldUpgradeCost(_nextShieldMaterial.NuggetCost), filter.ShieldUpgradeCost(_nextShieldMaterial.ShardCost), filter.ShieldUpgradeCost(_nextShieldMaterial.CrystalCost));
-        thePlayer.Shield.ShieldMaterial = (ShieldMaterialUpgrade)_nextShieldMaterial;
+        thePlayer.Shield.ShieldMaterial = _nextShieldMaterial;
         thePlayer.Save();
         _backButton.collider.enabled = false;
         _backButton.GetComponentInChildren<tk2dTextMesh>().color = Color.grey;
@@ -244,7 +244,7 @@ public class ShieldmakerGui : OverworldGui
         }
 
         thePlayer.RemoveMoney(filter.ShieldUpgradeCost(_nextShieldSize.GoldCost), filter.ShieldUpgradeCost(_nextShieldSize.NuggetCost), filter.ShieldUpgradeCost(_nextShieldSize.ShardCost), filter.ShieldUpgradeCost(_nextShieldSize.CrystalCost));
-        thePlayer.Shield.ShieldSize = (ShieldSizeUpgrade)_nextShieldSize;
+        thePlayer.Shield.ShieldSize = _nextShieldSize;
         thePlayer.Save();
         _backButton.collider.enabled = false;
         _backButton.GetComponentInChildren<tk2dTextMesh>().color = Color.grey;
