@@ -210,14 +210,12 @@ using Random = UnityEngine.Random;
         /// </summary>
         private List<Objective> GetObjectives()
         {
-            List<Objective> activeObjs = _theDatabase.AllObjectives
+            return _theDatabase.AllObjectives
                 .Where(objective => selectedRank.IsAtLeast(objective.AtRank))
                 .Where(objective => !objective._isComplete)
                 .OrderBy(objective => objective.ObjectiveIndex)
                 .Take(3)
                 .ToList();
-
-            return activeObjs;
         }
 
         /// <summary>

@@ -75,8 +75,6 @@ public class GeneralPurposeBar : MonoBehaviour
         {
             case BarFillType.LeftToRight:
                 _barSprite.scale = new Vector3(newScale, this._barSprite.scale.y, this._barSprite.scale.z);
-                var currentLengthTest = _barSprite.renderer.bounds.max.x - _barSprite.renderer.bounds.min.x;
-                var lengthChangeTest = _startLength - currentLengthTest;
                 var currentLength = _barSprite.renderer.bounds.max.x - _barSprite.renderer.bounds.min.x;
                 var lengthChange = _startLength - currentLength;
 
@@ -86,8 +84,6 @@ public class GeneralPurposeBar : MonoBehaviour
                 break;
             case BarFillType.BottomToTop:
                 _barSprite.scale = new Vector3(this._barSprite.scale.x, newScale, this._barSprite.scale.z);
-                var currentLengthTestBot = _barSprite.renderer.bounds.max.y - _barSprite.renderer.bounds.min.y;
-                var lengthChangeTestBot = _startLength - currentLengthTestBot;
                 var currentBotLength = _barSprite.renderer.bounds.max.y - _barSprite.renderer.bounds.min.y;
                 var botLengthChange = _startLength - currentBotLength;
 

@@ -101,12 +101,11 @@ public static class Helpers {
     /// </summary>
     public static BaseLootItem RollValueByChart(Dictionary<int, InactiveInventoryItem> rollChart)
     {
-        var realChart = rollChart;
         // If the chart is empty, Max() throws.
-        var actualRoll = UnityEngine.Random.Range(1, realChart.Keys.Max());
+        var actualRoll = UnityEngine.Random.Range(1, rollChart.Keys.Max());
         var previousNumber = 1;
         InactiveInventoryItem returnValue = null;
-        foreach (var number in realChart.Keys)
+        foreach (var number in rollChart.Keys)
         {
             if (actualRoll >= previousNumber && actualRoll < number)
             {
@@ -128,11 +127,10 @@ public static class Helpers {
 
     public static BaseLootItem RollValueByChart(Dictionary<int, RoomChestLoot> rollChart)
     {
-        var realChart = rollChart;
-        var actualRoll = UnityEngine.Random.Range(1, realChart.Keys.Max());
+        var actualRoll = UnityEngine.Random.Range(1, rollChart.Keys.Max());
         var previousNumber = 1;
         RoomChestLoot returnValue = null;
-        foreach (var number in realChart.Keys)
+        foreach (var number in rollChart.Keys)
         {
             if (actualRoll >= previousNumber && actualRoll < number)
             {
@@ -156,12 +154,11 @@ public static class Helpers {
     /// </summary>
     public static ResourceType RollValueByChart(Dictionary<int, ResourceType> rollChart)
     {
-        var realChart = rollChart;
-        var actualRoll = UnityEngine.Random.Range(1, realChart.Keys.Max());
+        var actualRoll = UnityEngine.Random.Range(1, rollChart.Keys.Max());
         var previousNumber = 1;
         var returnValue = ResourceType.Wood;
         var returnValueSet = false;
-        foreach (var number in realChart.Keys)
+        foreach (var number in rollChart.Keys)
         {
             if (actualRoll >= previousNumber && actualRoll < number)
             {
@@ -183,12 +180,11 @@ public static class Helpers {
 
     public static TickerDescriptorTarget RollValueByChart(Dictionary<int, TickerDescriptorTarget> rollChart)
     {
-        var realChart = rollChart;
-        var actualRoll = UnityEngine.Random.Range(1, realChart.Keys.Max());
+        var actualRoll = UnityEngine.Random.Range(1, rollChart.Keys.Max());
         var previousNumber = 1;
         TickerDescriptorTarget returnValue = null;
         var returnValueSet = false;
-        foreach (var number in realChart.Keys)
+        foreach (var number in rollChart.Keys)
         {
             if (actualRoll >= previousNumber && actualRoll < number)
             {
@@ -210,12 +206,11 @@ public static class Helpers {
 
     public static Reward RollValueByChart(Dictionary<int, Reward> rollChart)
     {
-        var realChart = rollChart;
-        var actualRoll = UnityEngine.Random.Range(1, realChart.Keys.Max());
+        var actualRoll = UnityEngine.Random.Range(1, rollChart.Keys.Max());
         var previousNumber = 1;
         Reward returnValue = null;
         var returnValueSet = false;
-        foreach (var number in realChart.Keys)
+        foreach (var number in rollChart.Keys)
         {
             if (actualRoll >= previousNumber && actualRoll < number)
             {

@@ -161,8 +161,7 @@ public class NewTrainerGui : OverworldGui {
 			newPerkHeader.Init(affordable);
 		}
 
-		var toReturn = GetSortedItems();
-		return toReturn;
+		return GetSortedItems();
 	}
 
 	private List<ScrollingListItem> GetSortedItems() {

@@ -41,7 +41,7 @@ public class OverworldInputHandler : MonoBehaviour
         // z -70 puts the settings menu in front of building menus at z -5.
         Vector3 center = new Vector3(0, 0, -70);
         GameObject guiToShow = (Locator.Portrait) ? _settingsGuiPrefab.gameObject : _wideSettingsGuiPrefab.gameObject;
-        GameObject settings = (GameObject)Instantiate(guiToShow, center, Quaternion.identity);
+        Instantiate(guiToShow, center, Quaternion.identity);
         OverworldJukebox.Get().PlayGenericUIClick(0.8f);
     }
 

@@ -168,7 +168,6 @@ public class OverworldInputManager : MonoBehaviour {
     /// blocks a pick.
     /// </summary>
     GameObject PickObject(Vector2 atPosition) {
-        GameObject overlay = GameObject.Find("Overlay Camera");
         GameObject mainCam = GameObject.Find("Main Camera");
         int layerMask = int.MaxValue;
         layerMask = layerMask ^ LayerMask.NameToLayer("ScrollableListItem");

@@ -145,8 +145,6 @@ public class Player : MonoBehaviour
         if (loaded) return;
         loaded = true;
 
-        LootGenerator lootGenerator = (LootGenerator) FindObjectOfType(typeof (LootGenerator));
-
         var database = ObjectBroker.Get().Database;
         _weapon = Weapon.Create(
             database.WeaponMaterialUpgrades[0],
@@ -185,8 +183,7 @@ public class Player : MonoBehaviour
 
     internal static Player Get()
     {
-        Player player = (Player) FindObjectOfType(typeof (Player));
-        return player;
+        return (Player) FindObjectOfType(typeof (Player));
     }
 
     /// <summary>
@@ -367,9 +364,7 @@ public class Player : MonoBehaviour
         // matching number format.
         sb.Append(sFindChance + "=" + (_findChance) + ";");
 
-        string s = sb.ToString();
-
-        return s;
+        return sb.ToString();
     }
 
     public void Save()

@@ -64,8 +64,6 @@ public class TextParser
             afterCharacter = sourceString.Length;
             return null;
         }
-        string extractedString = sourceString.Substring(newStart, nextIdx - newStart);
-
-        return extractedString;
+        return sourceString.Substring(newStart, nextIdx - newStart);
     }
 }
