@@ -162,7 +162,7 @@ public class HostSession
         if (at == null) {
             return;
         }
-        Vector3 start = (Vector2)at.Value;
+        Vector3 start = at.Value;
         Vector3 worldStep = new Vector3(dx, dy, 0f) * (1f / DragSteps);
         Vector3 screenStep = Camera.main.WorldToScreenPoint(Camera.main.transform.position + worldStep) - Camera.main.WorldToScreenPoint(Camera.main.transform.position);
         Input.SetMousePosition(start);

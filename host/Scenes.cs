@@ -98,7 +98,7 @@ public static partial class Scenes
         GameObject hero = Engine.Prefab("Hero");
         Player heroPrefab = Add<Player>(hero);
         heroPrefab._currentHitPoints = heroPrefab._totalHitPoints = 100;
-        Add<PlayerLoader>(Obj("PlayerLoader", null, 0f, 0f)).playerPrefab = hero.GetComponent<Player>();
+        Add<PlayerLoader>(Obj("PlayerLoader", null, 0f, 0f)).playerPrefab = heroPrefab;
     }
 
     static LevelTransition TransitionPrefab()
