@@ -94,7 +94,6 @@ public class AlternateScroller : MonoBehaviour
         // Direction is decided again on every update from whichever axis moved further; a locked
         // direction only changes the scroll direction reported to match handling.
         this.generallyHorizontal = Mathf.Abs(newPosition.x - this.startObjectPosition.x) >= Mathf.Abs(newPosition.y - this.startObjectPosition.y);
-        var generalHorizontal = lockedDirection.HasValue ? lockedDirection.Value : this.generallyHorizontal;
 
         var newAnchorPosition = GetNewAnchorPosition(newPosition);
         var peturbedPosition = GetPeturbedPosition(this.generallyHorizontal, newAnchorPosition, newPosition, positive);
@@ -184,9 +183,7 @@ public class AlternateScroller : MonoBehaviour
         var inputMoved_X = Mathf.Abs(inputPosition.x - startObjectPosition.x) < Mathf.Abs(modifiedPosition.x - peturbedVector.x);
         var inputMoved_Y = Mathf.Abs(inputPosition.y - startObjectPosition.y) < Mathf.Abs(modifiedPosition.y - peturbedVector.y);
 
-        Vector3 newPosition = new Vector3(inputMoved_X ? inputPosition.x : peturbedVector.x, inputMoved_Y ? inputPosition.y : peturbedVector.y, modifiedPosition.z);
-         
-        return newPosition;
+        return new Vector3(inputMoved_X ? inputPosition.x : peturbedVector.x, inputMoved_Y ? inputPosition.y : peturbedVector.y, modifiedPosition.z);
     }
 
     private float GetPeturbedX(Vector3 modifiedPosition, Vector3 inputPosition, bool up)
@@ -292,11 +289,7 @@ public class AlternateScroller : MonoBehaviour
         float xPos = realDiff.x > 0 ? realDiff.x % gridXSize + theOrigin.x : (realDiff.x + gridXSize * 100) % gridXSize + theOrigin.x;
         float yPos = realDiff.y > 0 ? realDiff.y % gridYSize + theOrigin.y : (realDiff.y + gridYSize * 100) % gridYSize + theOrigin.y;
 
-        var rubberX = mostlyHorizontal ? xPos : xPos;
-        var rubberY = mostlyHorizontal ? yPos : yPos;
-        var rubberPosition = new Vector3(rubberX, rubberY, realDiff.z);
-
-        item.transform.position = rubberPosition;
+        item.transform.position = new Vector3(xPos, yPos, realDiff.z);
 
 
     }

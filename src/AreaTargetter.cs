@@ -106,9 +106,7 @@ public class AreaTargetter : MonoBehaviour
 
     private Vector3 GetNearestTargetTo(Vector3 targetPosition)
     {
-        var orderedEnumerable = validTargetPoints.OrderBy(t => Vector3.Distance(targetPosition, t));
-        var target = orderedEnumerable.First();
-        return target;
+        return validTargetPoints.OrderBy(t => Vector3.Distance(targetPosition, t)).First();
     }
 
     /// <summary>

@@ -86,8 +86,6 @@ public class LevelCompleteNotification : MonoBehaviour
 
         LifetimeStats.Get().LogLevelEnd(this._statTracker);
 
-        LevelStatTracker st = this.FindObjectOfType<LevelStatTracker>();
-
         // The rank checks overlap: a run starting at rank index 8 or lower with 10,000,000 points
         // fires all three rank achievements.
         if (this.StartLevelRank.RankIndex <= 8 && score >= 10000000)

@@ -48,11 +48,10 @@ public class MatchHelper : MonoBehaviour
     /// </summary>
     public void TeaseMatchesFor(BlockType blockType)
     {
-        var potentialList = currentPotentialMatches;
         // The set lets a tile shared by several potential matches get only one effect.
         var activeBreakies = new HashSet<BreakyTile>();
         
-        foreach (var item in potentialList)
+        foreach (var item in currentPotentialMatches)
         {
             foreach (var passive in item.passiveObjects)
             {
@@ -348,9 +347,7 @@ public class MatchHelper : MonoBehaviour
 
         var subMaybe = substitutes.Where(sub => sub.CurrentX == x).Where(sub => sub.CurrentY == y).FirstOrDefault();
 
-        var thisTileCints = subMaybe ?? _gridToManiplate.GetGridItemAt(x, y);
-
-        return thisTileCints;
+        return subMaybe ?? _gridToManiplate.GetGridItemAt(x, y);
     }
     /// <summary>
     /// Gets called with the line as it would look after a slide. For every tile in it, the grid is

@@ -220,8 +220,7 @@ public class SmashDirector : GameDirectorBase
 		// Shows how far behind the pursuer is, e.g. progress -3.4 reads "-3m".
 		if(zombieProgress < 0)
 		{
-			string txt = "-" + Mathf.RoundToInt(zombieProgress * -1) + "m";
-			behindText.SetText(txt);
+			behindText.SetText("-" + Mathf.RoundToInt(zombieProgress * -1) + "m");
 		}
 		
 		// Until the entrance tween ends the pursuer is left to iTween, so this frame does not

@@ -15,13 +15,7 @@ public class SmashInGameCharacter : InGameCharacterBase
 	
 	internal void DoHulkTween ()
 	{
-		float from = 0f;
-		float to = 1f;
-		
-		float time = 1f;
-		float delay = 0f;
-		
-		iTween.ValueTo(gameObject, iTween.Hash("from",from,"to",to,"time",time,"delay",delay,
+		iTween.ValueTo(gameObject, iTween.Hash("from",0f,"to",1f,"time",1f,"delay",0f,
 				"onupdatetarget",gameObject,"onupdate","UpdateScale",
 				"easetype", iTween.EaseType.easeInCubic));
 		
@@ -58,13 +52,7 @@ public class SmashInGameCharacter : InGameCharacterBase
 	
 	internal void ExitHulkMode()
 	{
-		float from = 1f;
-		float to = 0f;
-		
-		float time = 1f;
-		float delay = 0f;
-		
-		iTween.ValueTo(gameObject, iTween.Hash("from",from,"to",to,"time",time,"delay",delay,
+		iTween.ValueTo(gameObject, iTween.Hash("from",1f,"to",0f,"time",1f,"delay",0f,
 				"onupdatetarget",gameObject,"onupdate","UpdateScale",
 				"easetype", iTween.EaseType.easeInCubic));
 		

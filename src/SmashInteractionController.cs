@@ -144,9 +144,7 @@ public class SmashInteractionController : InteractionControllerBase {
 			return null;
 		}
 		
-		SmashComponent toReturn = availableSmashes[0];
-		
-		return toReturn;
+		return availableSmashes[0];
 	}
 	
 	public void SmashThisComponent(SmashComponent smash)

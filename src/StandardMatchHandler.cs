@@ -111,17 +111,15 @@ public class StandardMatchHandler : MonoBehaviour
         // Shake on match 4, or double match
         if (otherpairs.Count == 2 || longestMatch == 4)
         {
-            var shakeVector = new Vector3(1, 1, 1);
             ObjectBroker.Get().ShakeController
-                .RequestShake(shakeVector, 2f, 0.5f, false, null);
+                .RequestShake(Vector3.one, 2f, 0.5f, false, null);
         }
 
         // Shake on match 5, or triple match
         if (otherpairs.Count >= 3 || longestMatch >= 5)
         {
-            var shakeVector = new Vector3(1, 1, 1);
             ObjectBroker.Get().ShakeController
-                .RequestShake(shakeVector, 3.5f, 0.65f, false, null);
+                .RequestShake(Vector3.one, 3.5f, 0.65f, false, null);
 
         }
 

@@ -70,9 +70,7 @@ public class TileGenerator : MonoBehaviour {
 			return DoTutorialTile();
 		}
 
-		InactiveGridObject inactiveMonster = RollGridObjectByChart(gridChart);
-
-		return CreateNewTile(inactiveMonster);
+		return CreateNewTile(RollGridObjectByChart(gridChart));
 }
 
 	/// <summary>
@@ -81,14 +79,13 @@ public class TileGenerator : MonoBehaviour {
 	/// and returns the second entry.
 	/// </summary>
 	public InactiveGridObject RollGridObjectByChart(Dictionary<float, InactiveGridObject> rollChart) {
-		var theChart = rollChart;
 		// The roll is taken over [0, largest key]; an empty chart makes Max throw.
-		float theRoll = UnityEngine.Random.Range(0f, theChart.Keys.Max());
+		float theRoll = UnityEngine.Random.Range(0f, rollChart.Keys.Max());
 		float lowerLimit = 0f;
 		InactiveGridObject toReturn = null;
-		foreach (float key in theChart.Keys) {
+		foreach (float key in rollChart.Keys) {
 			if (theRoll >= lowerLimit && theRoll < key) {
-				toReturn = theChart[key];
+				toReturn = rollChart[key];
 				break;
 			}
 			lowerLimit = key;
